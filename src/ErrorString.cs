@@ -1,0 +1,9 @@
+public struct ErrorString
+{
+    public string error;
+
+    public ErrorString(string str)
+    {
+        error = str;
+    }
+}

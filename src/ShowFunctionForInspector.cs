@@ -1,0 +1,6 @@
+using System;
+
+[AttributeUsage(AttributeTargets.Method, AllowMultiple = false)]
+public class ShowFunctionForInspector : Attribute
+{
+}

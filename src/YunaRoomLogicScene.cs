@@ -1,0 +1,8 @@
+using Compound;
+
+public class YunaRoomLogicScene
+{
+    public YunaRoomLogicScene()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// 튜토리얼 씬 
+public class YunaRoomTutorialScene
+{
+}
