@@ -1,6 +1,6 @@
 using System;
 using DefineStruct;
-using MELRATRA;
+using static SGT;
 using UnityEngine;
 
 [PrefabPath("Prefabs/Logic/EquipCostumePopup")]

@@ -1,5 +1,4 @@
 using Compound;
-using DefineEnum;
 using DefineStruct;
 using UnityEngine;
 using BigInteger = System.Numerics.BigInteger;

@@ -1,5 +1,4 @@
 using Compound;
-using DefineEnum;
 using DefineStruct;
 using System.Collections.Generic;
 using UnityEngine;

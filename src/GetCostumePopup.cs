@@ -1,5 +1,5 @@
 using DefineStruct;
-using MELRATRA;
+using static SGT;
 using UnityEngine;
 
 [PrefabPath("Prefabs/Logic/GetCostumePopup")]

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections;
 using Spine;
 using Spine.Unity;
-using DG.Tweening;
 
 //클래스의 용도: 인트로의 진행 관리
 

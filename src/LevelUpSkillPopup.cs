@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using DefineStruct;
-using MELRATRA;
+using static SGT;
 using UnityEngine;
 
 [PrefabPath("Prefabs/Logic/LevelUpSkillPopup")]

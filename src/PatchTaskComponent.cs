@@ -1,4 +1,3 @@
-using Bramero.Foundation.Assets;
 using Bramero.Foundation.Patch;
 using LitJson;
 using System.IO.Compression;

@@ -1,36 +1,38 @@
+// MELRATRA is the same accessor as SGT under its other name.
+global using MELRATRA = SGT;
 using telvania;
 
 public static class SGT
 {
-    public static GlobalManagerSGT Global
+    public static GlobalManagerMELRATRA Global
     {
         get
         {
-            return MonoSingleton<GlobalManagerSGT>.Instance;
+            return MonoSingleton<GlobalManagerMELRATRA>.Instance;
         }
     }
 
-    public static TableManagerSGT Table
+    public static TableManagerMELRATRA Table
     {
         get
         {
-            return MonoSingleton<TableManagerSGT>.Instance;
+            return MonoSingleton<TableManagerMELRATRA>.Instance;
         }
     }
 
-    public static AnalyticsManagerSGT Analytics
+    public static AnalyticsManagerMELRATRA Analytics
     {
         get
         {
-            return MonoSingleton<AnalyticsManagerSGT>.Instance;
+            return MonoSingleton<AnalyticsManagerMELRATRA>.Instance;
         }
     }
 
-    public static GoogleMobileAdsManagerSGT Ads
+    public static GoogleMobileAdsManagerMELRATRA Ads
     {
         get
         {
-            return MonoSingleton<GoogleMobileAdsManagerSGT>.Instance;
+            return MonoSingleton<GoogleMobileAdsManagerMELRATRA>.Instance;
         }
     }
 }

@@ -13,7 +13,7 @@ public class StatusNotiSlotIconView
 	public void ApplyStatusNotiSlotIconType(StatusNotiSlotIconType type, Color color)
 	{
 		this.Icon.SetActive(type == this.Type);
-		if(type == StatusNotiSlotIconType.RESOURCE)
+		if(type == StatusNotiSlotIconType.GEM || type == StatusNotiSlotIconType.HEART)
 		{
 			var sprite = this.Icon.GetComponent<UISprite>();
 			if(sprite != null)

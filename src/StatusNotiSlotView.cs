@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DefineStruct;
-using TS;
 using UnityEngine;
 
 

@@ -1,5 +1,4 @@
 using System.Numerics;
-using TS;
 using UnityEngine;
 
 /// <summary>

@@ -1,12 +1,9 @@
-using DG.Tweening;
 using DefineStruct;
-using GemMasterField;
-using SGT;
+using static SGT;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UsingforClient.Defines;
 
 /// <summary>
 /// Data for the tap resource generator slot: the processor, the four click handlers, and display

@@ -1,5 +1,4 @@
 using Compound;
-using DefineEnum;
 using DefineStruct;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using telvania;
-using UIPool;
 using DefineStruct;
 using UnityEngine;
 using System.Linq;
@@ -1163,13 +1162,13 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
                 {
                     // Resource key 1 is reported with the heart icon and key 2 with the gem icon.
                     // Other resource keys produce no notice.
-                    if (achievement.Reward.AssetType == DefineStruct.AssetType.RESOURCE && achievement.Reward.Key == 1)
+                    if (achievement.Reward.AssetType == DefineStruct.AssetType.ADD_RESOURCE && achievement.Reward.Key == 1)
                     {
                         AddStatusNoti(StatusNotiSlotIconType.HEART,
                             string.Format(GgUtil.GetSystemString(eSystemStringType.Common_3000103),
                                 achievement.Reward.Value.ToUIString()));
                     }
-                    else if (achievement.Reward.AssetType == DefineStruct.AssetType.RESOURCE && achievement.Reward.Key == 2)
+                    else if (achievement.Reward.AssetType == DefineStruct.AssetType.ADD_RESOURCE && achievement.Reward.Key == 2)
                     {
                         AddStatusNoti(StatusNotiSlotIconType.GEM,
                             string.Format(GgUtil.GetSystemString(eSystemStringType.Common_3000104),

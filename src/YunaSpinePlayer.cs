@@ -1,6 +1,5 @@
 using Spine;
 using UnityEngine;
-using Animation = Spine.Animation;
 
 /// <summary>
 /// No behaviour yet: Start and Update are empty.

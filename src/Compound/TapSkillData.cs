@@ -90,7 +90,7 @@ public class TapSkillData
         UserSkillActiveHistory.ActivateReadyTime = startTime.AddSeconds(cooltime);
     }
 
-    public List<SkillEffectEvent> CreateEvent(DateTime startTime, int cooltimeReduce)
+    public List<SkillEffectEvent> CreateEvent(DateTime startTime, int cooltimeReduce = 0)
     {
         // History is written only when present. The events are built either way.
         if (UserSkillActiveHistory != null)

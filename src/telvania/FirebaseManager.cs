@@ -40,6 +40,8 @@ namespace telvania
         {
             FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);
 
+            MELRATRA.Analytics.AddTool(new FirebaseAnalyticsTool());
+
             // Set a User ID for use in subsequent event data. May be set to null.
             MELRATRA.Analytics.SetUserId(m_strUserID);
 

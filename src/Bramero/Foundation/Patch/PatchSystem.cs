@@ -7,7 +7,6 @@ using System;
 using Bramero.Data.Json;
 using LZ4;
 using Bramero.Data.Serialization.Bsv;
-using Bramero.Cryptography.Hash;
 using Bramero.Common.Prng;
 
 namespace Bramero.Foundation.Patch {

@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[Collection("Engine")]
+public class SystemStringTableTests
+{
+    public SystemStringTableTests()
+    {
+        // The build copies src/StreamingAssets (SystemString.sql) to Data/StreamingAssets.
+        Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "Data", "StreamingAssets");
+        MELRATRA.Global.TableLoadType = eTableLoadType.Local_DB;
+    }
+
+    static SystemStringTable LoadTable()
+    {
+        SystemStringTable table = new SystemStringTable();
+        table.Initialize();
+        table.LoadDB();
+        return table;
+    }
+
+    [Fact]
+    public void AnswersTheCurrentLanguageColumn()
+    {
+        SystemStringTable table = LoadTable();
+        table.AddSystemStringData(1, new SystemStringData { iStringID = 1, strCategory = "Test", strKO = "ko", strEN = "en", strJA = "ja" });
+        eLanguage language = MELRATRA.Global.Language;
+        try
+        {
+            MELRATRA.Global.Language = eLanguage.KO;
+            Assert.Equal("ko", table.GetString(eSystemStringType.System_Language));
+            MELRATRA.Global.Language = eLanguage.JA;
+            Assert.Equal("ja", table.GetString(eSystemStringType.System_Language));
+            MELRATRA.Global.Language = eLanguage.DE;
+            Assert.Equal("", table.GetString(eSystemStringType.System_Language));
+            MELRATRA.Global.Language = eLanguage.EN;
+            Assert.Equal("en", table.GetString(eSystemStringType.System_Language));
+            Assert.Equal("1.5K per tap", string.Format(table.GetString(eSystemStringType.Common_3000002), "1.5K"));
+            Assert.Equal("", table.GetString(eSystemStringType.Common_3000001));
+        }
+        finally
+        {
+            MELRATRA.Global.Language = language;
+        }
+    }
+
+    [Fact]
+    public void BytesRoundTrip()
+    {
+        byte[] bytes = LoadTable().GetBytesTable();
+        SystemStringTable copy = new SystemStringTable();
+
+        Assert.True(copy.LoadBytesTable(bytes));
+        Assert.Equal("Yuna's double income bonus is ready!", copy.GetString(eLanguage.JA, eSystemStringType.Tutorial_2000006));
+        Assert.Equal(bytes, copy.GetBytesTable());
+    }
+
+    [Fact]
+    public void GgUtilReadsTheTableOfTheStartedGlobalManager()
+    {
+        MELRATRA.Global.Language = eLanguage.EN;
+
+        Assert.Equal("{0} per tap", GgUtil.GetSystemString(eSystemStringType.Common_3000002));
+        Assert.Equal("", GgUtil.GetSystemString(eSystemStringType.Common_3000001));
+    }
+}
