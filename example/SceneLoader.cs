@@ -79,7 +79,10 @@ public static class SceneLoader
         RegisterPrefabs();
     }
 
-    /// <summary>Builds the scene of sceneClass, wakes it as the engine does, and runs its first frame.</summary>
+    /// <summary>
+    /// Builds the scene of sceneClass, wakes it as the engine does, and runs its first two frames
+    /// (objects that Start creates start in the second).
+    /// </summary>
     public static MonoBehaviour Load(string sceneClass)
     {
         Type type = Game.GetType(sceneClass);
@@ -100,6 +103,7 @@ public static class SceneLoader
             go.SetActive(true);
         UICamera.currentCamera = camera.GetComponent<Camera>();
         Scene = (MonoBehaviour)roots[roots.Length - 1].GetComponents<Component>().First(c => type.IsInstanceOfType(c));
+        Frame(1f / 60f);
         Frame(1f / 60f);
         return Scene;
     }

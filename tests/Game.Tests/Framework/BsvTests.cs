@@ -8,7 +8,6 @@ using Bramero.Data.Serialization.Bsv;
 using Bramero.Data.Serialization.Bsv.Internal;
 using Bramero.Data.Serialization.Bsv.Internal.Generated;
 using Bramero.Data.Table.Loader;
-using Bramero.Data.Table.Managers;
 using UnityEngine;
 using Xunit;
 
@@ -60,7 +59,7 @@ namespace Game.Tests.Framework
         }
     }
 
-    class Tables : TableManager
+    class Tables : Bramero.Data.Table.Managers.TableManager
     {
         public RowTable Rows;
 

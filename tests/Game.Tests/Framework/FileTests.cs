@@ -15,6 +15,11 @@ namespace Game.Tests.Framework
         static readonly byte[] Hi = Encoding.UTF8.GetBytes("hi");
         readonly string dataPath = Application.dataPath, saPath = Application.streamingAssetsPath;
 
+        public FileTests()
+        {
+            Application.platform = RuntimePlatform.WindowsPlayer;
+        }
+
         public void Dispose()
         {
             Application.dataPath = dataPath;

@@ -28,6 +28,7 @@ namespace Game.Tests.Framework
             // The task host is made once per process; a test host's EngineLoop.Reset may have destroyed it.
             typeof(PatchTaskManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             server = LocalServer.Files(serverDir.Path);
+            Application.platform = RuntimePlatform.WindowsPlayer;
             Application.dataPath = localDir.Path + "/Data";
             PathHelper.UseLocalData = false; // drops the cached document root
         }

@@ -10,7 +10,7 @@ public class SystemStringTableTests
     {
         // The build copies src/StreamingAssets (SystemString.sql) to Data/StreamingAssets.
         Application.streamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "Data", "StreamingAssets");
-        MELRATRA.Global.TableLoadType = eTableLoadType.Local_DB;
+        SGT.Global.TableLoadType = eTableLoadType.Local_DB;
     }
 
     static SystemStringTable LoadTable()
@@ -26,23 +26,23 @@ public class SystemStringTableTests
     {
         SystemStringTable table = LoadTable();
         table.AddSystemStringData(1, new SystemStringData { iStringID = 1, strCategory = "Test", strKO = "ko", strEN = "en", strJA = "ja" });
-        eLanguage language = MELRATRA.Global.Language;
+        eLanguage language = SGT.Global.Language;
         try
         {
-            MELRATRA.Global.Language = eLanguage.KO;
+            SGT.Global.Language = eLanguage.KO;
             Assert.Equal("ko", table.GetString(eSystemStringType.System_Language));
-            MELRATRA.Global.Language = eLanguage.JA;
+            SGT.Global.Language = eLanguage.JA;
             Assert.Equal("ja", table.GetString(eSystemStringType.System_Language));
-            MELRATRA.Global.Language = eLanguage.DE;
+            SGT.Global.Language = eLanguage.DE;
             Assert.Equal("", table.GetString(eSystemStringType.System_Language));
-            MELRATRA.Global.Language = eLanguage.EN;
+            SGT.Global.Language = eLanguage.EN;
             Assert.Equal("en", table.GetString(eSystemStringType.System_Language));
             Assert.Equal("1.5K per tap", string.Format(table.GetString(eSystemStringType.Common_3000002), "1.5K"));
             Assert.Equal("", table.GetString(eSystemStringType.Common_3000001));
         }
         finally
         {
-            MELRATRA.Global.Language = language;
+            SGT.Global.Language = language;
         }
     }
 
@@ -60,7 +60,7 @@ public class SystemStringTableTests
     [Fact]
     public void GgUtilReadsTheTableOfTheStartedGlobalManager()
     {
-        MELRATRA.Global.Language = eLanguage.EN;
+        SGT.Global.Language = eLanguage.EN;
 
         Assert.Equal("{0} per tap", GgUtil.GetSystemString(eSystemStringType.Common_3000002));
         Assert.Equal("", GgUtil.GetSystemString(eSystemStringType.Common_3000001));
