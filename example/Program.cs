@@ -14,6 +14,7 @@ public static class Program
   wait S                 run frames for S seconds of real time
   click Class.Method [i] call Method on the i-th active Class (default 0), as a touch does
   key KEY                the key (e.g. Escape) goes up in the next frame
+  type NAME TEXT         type TEXT into the active input named NAME
   pause | resume         the app goes to the background / comes back
   show                   every active label, every open popup, the save folder
   quit                   application quit, then exit
@@ -91,6 +92,11 @@ public static class Program
                 if (arg == null)
                     throw new ArgumentException("click Class.Method [i]");
                 SceneLoader.Click(arg, words.Length > 2 ? int.Parse(words[2], CultureInfo.InvariantCulture) : 0);
+                return true;
+            case "type":
+                if (words.Length < 3)
+                    throw new ArgumentException("type NAME TEXT");
+                SceneLoader.TypeText(arg, words[2]);
                 return true;
             case "key":
                 SceneLoader.Key(arg ?? "Escape");

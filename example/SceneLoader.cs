@@ -36,12 +36,40 @@ public static class SceneLoader
         { "FadeInOut", go => Add(go, typeof(Animation), 0) },
         // The counting effect shows the income in a label, its child 0.
         { "countingPool.origin", go => Add(Child(go.transform, "label"), typeof(UILabel), 0) },
+        // The simulation log's rows, each a label, shown by its UIWrapContent.
+        { "SimulationPopup.log", go => { for (int i = 0; i < 10; ++i) Add(Child(go.transform, "row" + i), typeof(UILabel), 0); } },
+        // A room prop's flash is a sprite that fades in.
+        { "RoomPropView.m_spriteProp_Additive", go => { Add(go, typeof(UISprite), 0); Add(go, typeof(telvania.UITweenAlpha), 0); } },
+        // These popups scale in and out: a panel, its open and close tweens and UIPopupInOutScale.
+        { "CostumeManagementPopup", ScalePopup }, { "AchievementPopup", ScalePopup },
     };
 
-    /// <summary>Serialized data a script cannot run without (art names stand blank), by "Class.field".</summary>
-    static readonly Dictionary<string, Func<object>> Values = new Dictionary<string, Func<object>>
+    /// <summary>Serialized data a script cannot run without (art names stand blank), by "Class.field"; made under the owner.</summary>
+    static readonly Dictionary<string, Func<Transform, object>> Values = new Dictionary<string, Func<Transform, object>>
     {
-        { "SpriteAnimationLoopClick.spirteNameList", () => new List<string> { "note_0", "note_1", "note_2" } },
+        { "SpriteAnimationLoopClick.spirteNameList", owner => new List<string> { "note_0", "note_1", "note_2" } },
+        // The bottom tabs, one a category, each with its checked and its default look.
+        { "YunaRoomSkillSceneView.CategoryTabList", owner => Enum.GetValues(typeof(UIView.BottomMenuCategoryType)).Cast<UIView.BottomMenuCategoryType>()
+            .Select(t => new YunaRoomSkillSceneBottomMenuCategoryTab { TabType = t, CheckedObject = new List<GameObject> { Child(owner, t + "TabChecked") },
+                DefaultObject = new List<GameObject> { Child(owner, t + "TabDefault") } }).ToList() },
+        // A prop in the room for each room item (generators 2-11); its effects stand blank.
+        { "RoomUpgrade.upgradeDirectionInfo", owner => Enumerable.Range(2, 10).Select(id => new RoomUpgradeInfo { ResourceGeneratorId = id,
+            roomPropView = (RoomPropView)Add(Child(owner, "prop" + id), typeof(RoomPropView), 1), ParticleInfo = new List<RommUpgradeParticleInfo>() }).ToList() },
+        // A generator slot's x10/x100 panel slides out in half a second.
+        { "GeneratorSlot.m_animExpandButton", owner => { Animation a = (Animation)Add(Child(owner, "m_animExpandButton"), typeof(Animation), 1); a.clip.length = 0.5f; return a; } },
+    };
+
+    /// <summary>Lists of scene objects the scene holds filled, by "Class.field": so many children, one an element.</summary>
+    static readonly Dictionary<string, int> Lists = new Dictionary<string, int>
+    {
+        // The skill frame's slots, one a skill of TapSkillProcessor's active (1-3) and passive (4-6) lists, in order.
+        { "TapSkillFrame.activeTapSkillCooltimeSlotList", 3 }, { "TapSkillFrame.activeTapSkillSlotList", 3 },
+        { "TapSkillFrame.passiveTapSkillSlotList", 3 },
+        // A generator slot's upgrade costs, a label on each of its x1, x10 and x100 buttons.
+        { "GeneratorSlotView.UpgradeCost", 1 }, { "GeneratorSlotView.UpgradeCost_10", 1 }, { "GeneratorSlotView.UpgradeCost_100", 1 },
+        { "TapResourceGeneratorSlotView.UpgradeCost", 1 }, { "TapResourceGeneratorSlotView.UpgradeCost_10", 1 }, { "TapResourceGeneratorSlotView.UpgradeCost_100", 1 },
+        // A costume slot's price, a label on its buy button.
+        { "CostumeSlotView.UpgradeCost", 1 },
     };
 
     /// <summary>Fields that hold a prefab rather than an object of the scene.</summary>
@@ -77,6 +105,8 @@ public static class SceneLoader
         EngineLoop.SceneLoadRequested = index => reloadRequested = true;
         EngineLoop.QuitRequested = () => QuitRequested = true;
         RegisterPrefabs();
+        // The sounds of the manager the game keeps across scenes, as its object holds them.
+        Fill(SGT.Global, SGT.Global.transform, 0);
     }
 
     /// <summary>
@@ -159,6 +189,16 @@ public static class SceneLoader
             // NGUI logs what a handler throws and goes on.
             UnityEngine.Debug.LogError(e.InnerException.ToString());
         }
+        Frame(1f / 60f);
+    }
+
+    /// <summary>Types text into the active input named name (e.g. a popup's field), as the player does.</summary>
+    public static void TypeText(string name, string text)
+    {
+        Component input = Active(typeof(UIInput)).FirstOrDefault(c => c.name == name);
+        if (input == null)
+            throw new ArgumentException("No active input " + name);
+        ((UIInput)input).value = text;
         Frame(1f / 60f);
     }
 
@@ -305,6 +345,19 @@ public static class SceneLoader
         return go;
     }
 
+    static void ScalePopup(GameObject go)
+    {
+        Add(go, typeof(UIPanel), 0);
+        foreach (string tween in new[] { "OpenScale", "CloseScale" })
+        {
+            iTweenEvent e = go.AddComponent<iTweenEvent>();
+            e.tweenName = tween;
+            e.Values["time"] = 0.2f;
+            e.Values["oncomplete"] = tween == "OpenScale" ? "EndScale" : "CloseScale";
+        }
+        Add(go, typeof(UIPopupInOutScale), 0);
+    }
+
     static GameObject Child(Transform parent, string name)
     {
         GameObject go = new GameObject(name);
@@ -352,8 +405,8 @@ public static class SceneLoader
                 if (value != null && !(value is UnityEngine.Object && (UnityEngine.Object)value == null))
                     continue;
                 string[] keys = { t.Name + "." + field.Name, owner.gameObject.name + "." + field.Name };
-                Func<object> given;
-                value = Values.TryGetValue(keys[0], out given) ? given() : Make(field.FieldType, field.Name, owner, keys, depth);
+                Func<Transform, object> given;
+                value = Values.TryGetValue(keys[0], out given) ? given(owner) : Make(field.FieldType, field.Name, owner, keys, depth);
                 if (value != null)
                     field.SetValue(target, value);
             }
@@ -365,7 +418,7 @@ public static class SceneLoader
         if (type == typeof(GameObject) || (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract))
         {
             GameObject go = keys.Any(PrefabFields.Contains) ? Asset(name) : Child(owner, name);
-            foreach (string key in keys)
+            foreach (string key in keys.Distinct())
             {
                 Action<GameObject> extra;
                 if (Extras.TryGetValue(key, out extra))
@@ -373,10 +426,19 @@ public static class SceneLoader
             }
             return type == typeof(GameObject) ? (object)go : Add(go, type, depth);
         }
+        if (type == typeof(AudioClip))
+            return new AudioClip { name = name };
         if (type == typeof(AnimationClip))
             return new AnimationClip { name = name };
         if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            return Activator.CreateInstance(type);
+        {
+            System.Collections.IList list = (System.Collections.IList)Activator.CreateInstance(type);
+            int count;
+            Lists.TryGetValue(keys[0], out count);
+            for (int i = 0; i < count; ++i)
+                list.Add(Make(type.GetGenericArguments()[0], name + "_" + (i + 1), owner, keys, depth));
+            return list;
+        }
         if (type.IsArray)
             return Array.CreateInstance(type.GetElementType(), 0);
         if (type.IsClass && type.IsSerializable && type.Assembly == Game && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)

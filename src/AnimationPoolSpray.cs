@@ -69,7 +69,7 @@ public class AnimationPoolSpray : MonoBehaviour
         this.activeInstacneList.Add(inst);
 
         this.index++;
-        if (this.instancePool.Count <= this.index)
+        if (this.poolSize <= this.index)
         {
             this.index = 0;
         }

@@ -1,8 +1,9 @@
-// MELRATRA is the same accessor as SGT under its other name.
-global using MELRATRA = SGT;
 using telvania;
 
-public static class SGT
+/// <summary>
+/// Static accessors only; abstract so that MELRATRA can carry them under its own name.
+/// </summary>
+public abstract class SGT
 {
     public static GlobalManagerMELRATRA Global
     {
@@ -35,4 +36,11 @@ public static class SGT
             return MonoSingleton<GoogleMobileAdsManagerMELRATRA>.Instance;
         }
     }
+}
+
+/// <summary>
+/// The same accessor as SGT under its other name: MELRATRA.Table is SGT.Table.
+/// </summary>
+public abstract class MELRATRA : SGT
+{
 }

@@ -41,7 +41,7 @@ public class SpriteAnimationPoolSpray : MonoBehaviour
     public void Spray(Vector3 pos)
     {
         // While the pool is still filling, index always points at the instance just added, because
-        // it wraps only when it reaches the count.
+        // it wraps only when it reaches poolSize.
         if (this.instancePool.Count < this.poolSize)
         {
             GameObject obj = GameObject.Instantiate(this.origin.gameObject);
@@ -62,7 +62,7 @@ public class SpriteAnimationPoolSpray : MonoBehaviour
         this.activeInstacneList.Add(inst);
 
         this.index++;
-        if (this.instancePool.Count <= this.index)
+        if (this.poolSize <= this.index)
         {
             this.index = 0;
         }

@@ -110,8 +110,8 @@ public class YunaRoomLogicSceneConfig : MonoBehaviour
 
 
     /// <summary>
-    /// The first tap fires at press time and is stamped with the user clock; repeats in Update
-    /// compare against the UTC clock.
+    /// The first tap fires at press time and is stamped with the user clock; the first repeat
+    /// waits 0.1 s on the UTC clock that Update compares against.
     /// </summary>
     public void OnPressStartBattleTab()
     {
@@ -119,7 +119,7 @@ public class YunaRoomLogicSceneConfig : MonoBehaviour
         this.IncomeTab(now);
 
         this.touchEffectSpray.Spray(UICamera.lastHit.point);
-        this.nextPressableTime = now.AddSeconds(0.1f);
+        this.nextPressableTime = DateTime.UtcNow.AddSeconds(0.1f);
         this.pressRefCount++;
     }
 

@@ -336,8 +336,7 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
             var e = skillEffectEventList[i];
 
             // Skipped events never stop the scan. A skipped event before the cut is removed with
-            // the due ones and still handed to SkillEffectProcess. A skipped event after the cut
-            // stays in the list.
+            // the due ones without running. A skipped event after the cut stays in the list.
             if (e.Skip)
             {
                 continue;
@@ -359,7 +358,7 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
             // shift indexes mid-loop.
             var processiveList = skillEffectEventList.GetRange(0, i);
             skillEffectEventList.RemoveRange(0, i);
-            foreach (var processEvent in processiveList)
+            foreach (var processEvent in processiveList.Where(e => !e.Skip))
             {
                 SkillEffectProcess(now, processEvent);
             }
@@ -368,14 +367,14 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
 
     public void ClearSkillEffectEvent(DateTime now)
     {
-        // Only FINISH events run before the list is cleared, so the looping, fog and backlight
-        // visuals are put back. START and INTERVAL events that were still pending are dropped
-        // without running.
-        foreach (var processEvent in skillEffectEventList.Where((e) => e.Type == SkillEffectEventType.FINISH).ToList())
+        // Only the active skills' FINISH events run before their events are cleared, so the
+        // looping, fog and backlight visuals are put back. START and INTERVAL events that were
+        // still pending are dropped without running; passive skill events keep their cycle.
+        foreach (var processEvent in skillEffectEventList.Where((e) => e.Type == SkillEffectEventType.FINISH && !e.Data.Skill.IsPassiveSkill()).ToList())
         {
             SkillEffectProcess(now, processEvent);
         }
-        skillEffectEventList.Clear();
+        skillEffectEventList.RemoveAll(e => !e.Data.Skill.IsPassiveSkill());
         statusNotiFrame.OnClearSkillEffectEvent();
     }
 

@@ -15,6 +15,8 @@ namespace telvania
         private DependencyStatus dependencyStatus = DependencyStatus.UnavailableOther;
 
         protected string m_strUserID = string.Empty;
+        // The analytics manager outlives this scene object, so it gets the Firebase tool only once.
+        static AnalyticsManagerMELRATRA s_analyticsWithTool;
         void Start()
         {
             Initialize();
@@ -33,14 +35,17 @@ namespace telvania
                 {
                     InitializeFirebase();
                 }
-            });
+                // Run on the caller's (main) thread when the check is already done: the
+                // initialisation creates the analytics manager's object.
+            }, System.Threading.Tasks.TaskContinuationOptions.ExecuteSynchronously);
         }
 
         void InitializeFirebase()
         {
             FirebaseAnalytics.SetAnalyticsCollectionEnabled(true);
 
-            MELRATRA.Analytics.AddTool(new FirebaseAnalyticsTool());
+            if (s_analyticsWithTool != MELRATRA.Analytics)
+                (s_analyticsWithTool = MELRATRA.Analytics).AddTool(new FirebaseAnalyticsTool());
 
             // Set a User ID for use in subsequent event data. May be set to null.
             MELRATRA.Analytics.SetUserId(m_strUserID);

@@ -137,6 +137,8 @@ namespace telvania
                                              + args.Message);
 
             StopCoroutine("RequestAndShowRewardedAD_Coroutine");
+            // A failed ad never loads; dropped, the next request loads a new one.
+            m_cRewardedAd = null;
 
             if(null != m_onError_RewardedAd)
             {

@@ -52,11 +52,13 @@ namespace UnityEngine
             }
             playing.enabled = true;
             playing.weight = 1f;
+            playing.m_justPlayed = true;
             return true;
         }
 
         // A state plays until its time reaches the length of the clip it names (the default
-        // clip's length; a state with no known clip plays for one frame).
+        // clip's length; a state with no known clip plays for one frame). Time counts from the
+        // frame after Play, so the scripts' Update sees a state playing at least once.
         public bool isPlaying
         {
             get
@@ -70,13 +72,19 @@ namespace UnityEngine
             }
         }
 
-        private void Update()
+        // EngineLoop calls this after the scripts' Update each frame, while the Animation is active.
+        internal void Update()
         {
             foreach (KeyValuePair<string, AnimationState> pair in m_states)
             {
                 AnimationState state = pair.Value;
                 if (!state.enabled)
                     continue;
+                if (state.m_justPlayed)
+                {
+                    state.m_justPlayed = false;
+                    continue;
+                }
                 float length = clip != null && clip.name == pair.Key ? clip.length : 0f;
                 state.normalizedTime = length > 0f ? state.normalizedTime + Time.deltaTime / length : 1f;
                 if (state.normalizedTime >= 1f)
@@ -110,6 +118,9 @@ namespace UnityEngine
         public float normalizedTime { get; set; }
 
         public float weight { get; set; }
+
+        // Set by Play; the state's time starts to run in the next frame.
+        internal bool m_justPlayed;
     }
 
     public enum PlayMode

@@ -41,9 +41,10 @@ namespace UnityEngine
         public static Action QuitRequested;
 
         /// <summary>
-        /// One frame: Time advances; pending Start calls; Update; Invoke timers that are due;
-        /// coroutines whose wait is over; LateUpdate; OnGUI; coroutines waiting for the end of the
-        /// frame; deferred destroys. Keys set with SetKeyDown/SetKeyUp read as pressed during it.
+        /// One frame: Time advances; pending Start calls; Update; Animation components; Invoke
+        /// timers that are due; coroutines whose wait is over; LateUpdate; OnGUI; coroutines waiting
+        /// for the end of the frame; deferred destroys. Keys set with SetKeyDown/SetKeyUp read as
+        /// pressed during it.
         /// </summary>
         public static void RunFrame(float deltaTime = 1f / 60f)
         {
@@ -74,6 +75,13 @@ namespace UnityEngine
             {
                 if (behaviour.m_started && behaviour.isActiveAndEnabled)
                     CallMessage(behaviour, "Update", null);
+            }
+
+            // The engine's Animation components advance their playing states after Update.
+            foreach (Animation animation in Objects().SelectMany(o => o.m_components.OfType<Animation>()).ToArray())
+            {
+                if (animation.isActiveAndEnabled)
+                    animation.Update();
             }
 
             foreach (InvokeTimer timer in s_invokes.OrderBy(t => t.Due).ToArray())
@@ -320,6 +328,10 @@ namespace UnityEngine
             {
                 if (go.ActiveInScene != nowActive)
                     return;
+                // An Animation plays its default clip automatically when it becomes active (the
+                // engine's default, playAutomatically).
+                if (nowActive && c is Animation && ((Animation)c).enabled)
+                    ((Animation)c).Play();
                 MonoBehaviour behaviour = c as MonoBehaviour;
                 if (ReferenceEquals(behaviour, null) || behaviour.m_destroyed)
                     continue;

@@ -1,0 +1,264 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Numerics;
+using GoogleMobileAds.Api;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>
+    /// Costumes (buy, inventory, equip), the ad shop and the status notices, played in the main
+    /// scene from the example start.
+    /// </summary>
+    [Collection("Engine")]
+    public class CostumeShopTests
+    {
+        const string Main = "YunaRoomSkillSceneConfig";
+        const string Costume1 = Main + "/costumeUIGrid/CostumeSlot_1/";
+        const string Model = Main + "/yunaRoot/Yuna_Spine_";
+
+        /// <summary>
+        /// A new player (the debug popup's New) past the intro with one tap, then the debug popup's
+        /// +1000x hearts, a tap that refreshes the screen, and the first room items bought.
+        /// </summary>
+        static void NewPlayer(int heartClicks, int roomItems)
+        {
+            SceneLoader.Setup(Path.Combine(Path.GetTempPath(), "CostumeShopTests", Guid.NewGuid().ToString("N")));
+            SceneLoader.Load(Main);
+            SceneLoader.Click(Main + ".OnClickDebugPopup");
+            SceneLoader.Click("DebugPopup.OnClickNew");
+            SceneLoader.Frames(5);
+            SceneLoader.Click("CommonPopupOne.Close");
+            Tap();
+            if (heartClicks == 0)
+                return;
+            SceneLoader.Click(Main + ".OnClickDebugPopup");
+            for (int i = 0; i < heartClicks; ++i)
+                SceneLoader.Click("DebugPopup.OnClickHeart1000");
+            SceneLoader.Click("DebugPopup.Close");
+            Tap();
+            for (int i = 0; i < roomItems; ++i)
+                SceneLoader.Click("GeneratorSlot.OnClickUpgrade", i);
+        }
+
+        static void Tap()
+        {
+            SceneLoader.Click(Main + ".OnPressStartBattleTab");
+            SceneLoader.Click(Main + ".OnPressFinishBattleTab");
+        }
+
+        /// <summary>Buys from the i-th costume slot and lets the fade run out, as a player waits for it.</summary>
+        static void BuyCostume(int i)
+        {
+            SceneLoader.Click("CostumeSlot.OnClickBuy", i);
+            SceneLoader.Frames(60);
+        }
+
+        /// <summary>Runs frames until the clock's second turns and the income tick has run.</summary>
+        static void JustAfterTick()
+        {
+            DateTime second = UserManager.NowSecond;
+            while (UserManager.NowSecond == second)
+                SceneLoader.Wait(0.02);
+            SceneLoader.Frames(1);
+        }
+
+        static string Label(string pathEnd)
+        {
+            return SceneLoader.OnScreen().Where(p => p.Key.EndsWith(pathEnd)).Select(p => p.Value).FirstOrDefault();
+        }
+
+        static string[] Labels(string pathPart)
+        {
+            return SceneLoader.OnScreen().Where(p => p.Key.Contains(pathPart)).Select(p => p.Value).ToArray();
+        }
+
+        static string[] Notices()
+        {
+            return Labels("/StatusNotiSlot(Clone)/Message");
+        }
+
+        static bool IsOpen(string popup)
+        {
+            return SceneLoader.OnScreen().Any(p => p.Key == "popup " + popup);
+        }
+
+        static bool Shown(string path)
+        {
+            return GameObject.Find(path) != null;
+        }
+
+        static BigInteger Hearts
+        {
+            get { return UserManager.Inst.GetHeartResource().Amount; }
+        }
+
+        [Fact]
+        public void BuyingACostumePaysGrantsAndWearsOneOfItsCollection()
+        {
+            NewPlayer(2, 0);
+            // Its room item not owned: the buy button is hidden, the requirement lock shown.
+            Assert.False(Shown(Costume1 + "upgrade"));
+            Assert.True(Shown(Costume1 + "RequirementLocked"));
+            SceneLoader.Click("GeneratorSlot.OnClickUpgrade");
+            Assert.True(Shown(Costume1 + "upgrade"));
+            Assert.Equal("50.000A", Label("CostumeSlot_1/UpgradeCost_1"));
+            Assert.Equal("+50 per second", Label(Main + "/TickIncomeAmount"));
+            Assert.True(Shown(Model + "shirts(Clone)"));
+
+            JustAfterTick();
+            BigInteger before = Hearts;
+            SceneLoader.Click("CostumeSlot.OnClickBuy");
+            Assert.Equal(before - 50000, Hearts);
+            SceneLoader.Frames(30);
+
+            Table.CostumeItem worn = UserManager.Inst.GetCurrentCostumeItem();
+            Assert.Equal(1, worn.CostumeCollectionId);
+            Assert.True(Shown(Model + "free_T(Clone)"));
+            Assert.False(Shown(Model + "shirts(Clone)"));
+            // Each costume owned doubles the income.
+            Assert.Equal("+100 per second", Label(Main + "/TickIncomeAmount"));
+            Assert.Equal("1/15", Label(Main + "/CostumeInventoryCount"));
+            Assert.Equal("125.000A", Label("CostumeSlot_1/UpgradeCost_1"));
+            Assert.True(IsOpen("GetCostumePopup"));
+            Assert.Equal(new[] { "New costume purchased!", worn.Name + " acquired!" }, Notices());
+        }
+
+        [Fact]
+        public void AFullInventoryHidesTheBuyButton()
+        {
+            NewPlayer(6, 1);
+            for (int i = 0; i < 15; ++i)
+                BuyCostume(0);
+            Assert.Equal(15, UserManager.Inst.GetCostumeCount());
+            Assert.Equal("15/15", Label(Main + "/CostumeInventoryCount"));
+            Assert.False(Shown(Costume1 + "upgrade"));
+            Assert.True(Shown(Costume1 + "InvenCapLocked"));
+            Assert.False(Shown(Costume1 + "RequirementLocked"));
+        }
+
+        [Fact]
+        public void TheInventoryShowsCountsAndEquipsAnOwnedCostume()
+        {
+            NewPlayer(2, 2);
+            BuyCostume(0);
+            BuyCostume(1);
+            Assert.True(Shown(Model + "school_typeA(Clone)"));
+            int owned = UserManager.Inst.GetCostumeItemInventoryDataList().OrderBy(d => d.CostumeItem.CostumeCollectionId)
+                .ThenBy(d => d.CostumeItem.CostumeItemId).ToList().FindIndex(d => d.UserCostumeItem != null);
+
+            SceneLoader.Click(Main + ".OnClickCostumeManagement");
+            SceneLoader.Frames(15);
+            Assert.Equal("2/20", Label("CostumeManagementPopup(Clone)/inventoryCapacity"));
+            Assert.Equal("2/50", Label("CostumeManagementPopup(Clone)/collectionCount"));
+            Assert.Equal("4.0", Label("CostumeManagementPopup(Clone)/collectionPercent"));
+            SceneLoader.Click("CostumeInventorySlot.OnClick", owned);
+            Assert.True(IsOpen("EquipCostumePopup"));
+            SceneLoader.Click("EquipCostumePopup.OnClickConfirm");
+            Assert.True(Shown(Model + "free_T(Clone)"));
+            Assert.False(Shown(Model + "school_typeA(Clone)"));
+            Assert.Equal(1, UserManager.Inst.GetCurrentCostumeItem().CostumeCollectionId);
+
+            SceneLoader.Click("CostumeManagementPopup.OnUIEventClosePopup");
+            SceneLoader.Frames(20);
+            Assert.False(IsOpen("CostumeManagementPopup"));
+        }
+        [Fact]
+        public void TheShopPaysAfterTheAdAndCountsItsCooldownDown()
+        {
+            NewPlayer(2, 1);
+            JustAfterTick();
+            BigInteger hearts = Hearts;
+            SceneLoader.Click("ShopSlot.OnClickBuy", 0);
+            SceneLoader.Frames(5);
+            // Item 1: 35 seconds of the passive income (50 a second).
+            Assert.Equal(hearts + 35 * 50, Hearts);
+            SceneLoader.Click("ShopSlot.OnClickBuy", 1);
+            SceneLoader.Frames(5);
+            Assert.Equal(10, (int)UserManager.Inst.GetGemResource().Amount);
+            Assert.Contains("+1.750A Hearts", Notices());
+            Assert.Contains("+10 Gems", Notices());
+            Assert.Equal("15:00", Label("ShopSlot(Clone)/Cooltime"));
+            Assert.Equal("15:00", Label("ShopSlot(Clone)/Cooltime #2"));
+            Assert.False(Shown(Main + "/shopUIGrid/ShopSlot(Clone)/buyButton"));
+
+            JustAfterTick();
+            Assert.Equal("14:59", Label("ShopSlot(Clone)/Cooltime"));
+            Assert.Equal("10", Label(Main + "/GemResource"));
+        }
+
+        [Fact]
+        public void AFailedAdLoadPaysNothingAndTheNextAdStillShows()
+        {
+            NewPlayer(2, 1);
+            RewardedAd.FailNextLoad = "No fill";
+            SceneLoader.Click("ShopSlot.OnClickBuy", 1);
+            SceneLoader.Frames(5);
+            Assert.Equal(0, (int)UserManager.Inst.GetGemResource().Amount);
+            Assert.Equal("", Label("ShopSlot(Clone)/Cooltime #2"));
+
+            SceneLoader.Click("ShopSlot.OnClickBuy", 1);
+            SceneLoader.Frames(5);
+            Assert.Equal(10, (int)UserManager.Inst.GetGemResource().Amount);
+            Assert.Matches("^1[45]:[0-5][0-9]$", Label("ShopSlot(Clone)/Cooltime #2"));
+        }
+        [Fact]
+        public void AMetAchievementPaysItsMultiplierAndTheBadgeFollows()
+        {
+            // 10.070G hearts: the first step of the hearts chain (1.000G) is met.
+            NewPlayer(7, 1);
+            Assert.True(Shown(Main + "/achievementNotiRoot"));
+            SceneLoader.Click(Main + ".OnClickAchievement");
+            SceneLoader.Frames(15);
+            Assert.Equal(new[] { "1/250", "10.070G/1.000G", "1/3000" }, Labels("AchievementSlot(Clone)/ProgressLabel"));
+
+            // Yuna Lv.250 is not reached: its reward stays locked.
+            SceneLoader.Click("AchievementSlot.OnClickReward", 0);
+            Assert.Equal("+50 per second", Label(Main + "/TickIncomeAmount"));
+            SceneLoader.Click("AchievementSlot.OnClickReward", 1);
+            Assert.Equal("+150 per second", Label(Main + "/TickIncomeAmount"));
+            Assert.Equal("+30 per tap", Label(Main + "/TabIncomeAmount"));
+            Assert.Equal("Heart Collector(II)", Label("AchievementSlot(Clone)/Name #2"));
+            Assert.False(Shown(Main + "/achievementNotiRoot"));
+
+            SceneLoader.Click("AchievementPopup.OnUIEventClosePopup");
+            SceneLoader.Frames(20);
+            Assert.False(IsOpen("AchievementPopup"));
+            Assert.Equal(new[] { "Total income x3!" }, Notices());
+        }
+
+        [Fact]
+        public void NoticesKeepToTheFrameAndExpireOnTimeOrOnTheirCondition()
+        {
+            NewPlayer(0, 0);
+            Assert.Equal(new[] { "Collect Hearts by tapping Yuna (10/100)" }, Notices());
+            SceneLoader.Click(Main + ".OnClickDebugPopup");
+            SceneLoader.Click("DebugPopup.OnClickHeart1000");
+            SceneLoader.Click("DebugPopup.OnClickHeart1000");
+            SceneLoader.Click("DebugPopup.Close");
+            Tap();
+            Assert.Empty(Notices());
+
+            SceneLoader.Click("GeneratorSlot.OnClickUpgrade");
+            for (int i = 0; i < 4; ++i)
+                BuyCostume(0);
+            string[] shown = Notices();
+            Assert.Equal(7, shown.Length);
+            Assert.Equal(3, shown.Count(n => n == "New costume purchased!"));
+
+            // Plain notices stay eight seconds: the clock moves nine on.
+            UnbiasedTime.Instance.timeOffset = -9;
+            try
+            {
+                SceneLoader.Frames(2);
+                Assert.Empty(Notices());
+            }
+            finally
+            {
+                UnbiasedTime.Instance.timeOffset = 0;
+            }
+        }
+    }
+}
