@@ -1,9 +1,6 @@
-using System;
-using System.IO;
 using System.Linq;
 using System.Numerics;
 using GoogleMobileAds.Api;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Jobs
@@ -15,38 +12,16 @@ namespace Game.Tests.Jobs
     [Collection("Engine")]
     public class CostumeShopTests
     {
-        const string Main = "YunaRoomSkillSceneConfig";
+        const string Main = Player.Main;
         const string Costume1 = Main + "/costumeUIGrid/CostumeSlot_1/";
         const string Model = Main + "/yunaRoot/Yuna_Spine_";
 
-        /// <summary>
-        /// A new player (the debug popup's New) past the intro with one tap, then the debug popup's
-        /// +1000x hearts, a tap that refreshes the screen, and the first room items bought.
-        /// </summary>
+        /// <summary>A new player with hearts from the debug popup (see Player.New), then the first room items bought.</summary>
         static void NewPlayer(int heartClicks, int roomItems)
         {
-            SceneLoader.Setup(Path.Combine(Path.GetTempPath(), "CostumeShopTests", Guid.NewGuid().ToString("N")));
-            SceneLoader.Load(Main);
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickNew");
-            SceneLoader.Frames(5);
-            SceneLoader.Click("CommonPopupOne.Close");
-            Tap();
-            if (heartClicks == 0)
-                return;
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            for (int i = 0; i < heartClicks; ++i)
-                SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.Close");
-            Tap();
+            Player.New(heartClicks);
             for (int i = 0; i < roomItems; ++i)
                 SceneLoader.Click("GeneratorSlot.OnClickUpgrade", i);
-        }
-
-        static void Tap()
-        {
-            SceneLoader.Click(Main + ".OnPressStartBattleTab");
-            SceneLoader.Click(Main + ".OnPressFinishBattleTab");
         }
 
         /// <summary>Buys from the i-th costume slot and lets the fade run out, as a player waits for it.</summary>
@@ -54,20 +29,6 @@ namespace Game.Tests.Jobs
         {
             SceneLoader.Click("CostumeSlot.OnClickBuy", i);
             SceneLoader.Frames(60);
-        }
-
-        /// <summary>Runs frames until the clock's second turns and the income tick has run.</summary>
-        static void JustAfterTick()
-        {
-            DateTime second = UserManager.NowSecond;
-            while (UserManager.NowSecond == second)
-                SceneLoader.Wait(0.02);
-            SceneLoader.Frames(1);
-        }
-
-        static string Label(string pathEnd)
-        {
-            return SceneLoader.OnScreen().Where(p => p.Key.EndsWith(pathEnd)).Select(p => p.Value).FirstOrDefault();
         }
 
         static string[] Labels(string pathPart)
@@ -80,49 +41,34 @@ namespace Game.Tests.Jobs
             return Labels("/StatusNotiSlot(Clone)/Message");
         }
 
-        static bool IsOpen(string popup)
-        {
-            return SceneLoader.OnScreen().Any(p => p.Key == "popup " + popup);
-        }
-
-        static bool Shown(string path)
-        {
-            return GameObject.Find(path) != null;
-        }
-
-        static BigInteger Hearts
-        {
-            get { return UserManager.Inst.GetHeartResource().Amount; }
-        }
-
         [Fact]
         public void BuyingACostumePaysGrantsAndWearsOneOfItsCollection()
         {
             NewPlayer(2, 0);
             // Its room item not owned: the buy button is hidden, the requirement lock shown.
-            Assert.False(Shown(Costume1 + "upgrade"));
-            Assert.True(Shown(Costume1 + "RequirementLocked"));
+            Assert.False(Player.Shown(Costume1 + "upgrade"));
+            Assert.True(Player.Shown(Costume1 + "RequirementLocked"));
             SceneLoader.Click("GeneratorSlot.OnClickUpgrade");
-            Assert.True(Shown(Costume1 + "upgrade"));
-            Assert.Equal("50.000A", Label("CostumeSlot_1/UpgradeCost_1"));
-            Assert.Equal("+50 per second", Label(Main + "/TickIncomeAmount"));
-            Assert.True(Shown(Model + "shirts(Clone)"));
+            Assert.True(Player.Shown(Costume1 + "upgrade"));
+            Assert.Equal("50.000A", Player.Label("CostumeSlot_1/UpgradeCost_1"));
+            Assert.Equal("+50 per second", Player.Label(Main + "/TickIncomeAmount"));
+            Assert.True(Player.Shown(Model + "shirts(Clone)"));
 
-            JustAfterTick();
-            BigInteger before = Hearts;
+            Player.NextSecond();
+            BigInteger before = Player.Hearts;
             SceneLoader.Click("CostumeSlot.OnClickBuy");
-            Assert.Equal(before - 50000, Hearts);
+            Assert.Equal(before - 50000, Player.Hearts);
             SceneLoader.Frames(30);
 
             Table.CostumeItem worn = UserManager.Inst.GetCurrentCostumeItem();
             Assert.Equal(1, worn.CostumeCollectionId);
-            Assert.True(Shown(Model + "free_T(Clone)"));
-            Assert.False(Shown(Model + "shirts(Clone)"));
+            Assert.True(Player.Shown(Model + "free_T(Clone)"));
+            Assert.False(Player.Shown(Model + "shirts(Clone)"));
             // Each costume owned doubles the income.
-            Assert.Equal("+100 per second", Label(Main + "/TickIncomeAmount"));
-            Assert.Equal("1/15", Label(Main + "/CostumeInventoryCount"));
-            Assert.Equal("125.000A", Label("CostumeSlot_1/UpgradeCost_1"));
-            Assert.True(IsOpen("GetCostumePopup"));
+            Assert.Equal("+100 per second", Player.Label(Main + "/TickIncomeAmount"));
+            Assert.Equal("1/15", Player.Label(Main + "/CostumeInventoryCount"));
+            Assert.Equal("125.000A", Player.Label("CostumeSlot_1/UpgradeCost_1"));
+            Assert.True(Player.IsOpen("GetCostumePopup"));
             Assert.Equal(new[] { "New costume purchased!", worn.Name + " acquired!" }, Notices());
         }
 
@@ -133,10 +79,10 @@ namespace Game.Tests.Jobs
             for (int i = 0; i < 15; ++i)
                 BuyCostume(0);
             Assert.Equal(15, UserManager.Inst.GetCostumeCount());
-            Assert.Equal("15/15", Label(Main + "/CostumeInventoryCount"));
-            Assert.False(Shown(Costume1 + "upgrade"));
-            Assert.True(Shown(Costume1 + "InvenCapLocked"));
-            Assert.False(Shown(Costume1 + "RequirementLocked"));
+            Assert.Equal("15/15", Player.Label(Main + "/CostumeInventoryCount"));
+            Assert.False(Player.Shown(Costume1 + "upgrade"));
+            Assert.True(Player.Shown(Costume1 + "InvenCapLocked"));
+            Assert.False(Player.Shown(Costume1 + "RequirementLocked"));
         }
 
         [Fact]
@@ -145,48 +91,48 @@ namespace Game.Tests.Jobs
             NewPlayer(2, 2);
             BuyCostume(0);
             BuyCostume(1);
-            Assert.True(Shown(Model + "school_typeA(Clone)"));
+            Assert.True(Player.Shown(Model + "school_typeA(Clone)"));
             int owned = UserManager.Inst.GetCostumeItemInventoryDataList().OrderBy(d => d.CostumeItem.CostumeCollectionId)
                 .ThenBy(d => d.CostumeItem.CostumeItemId).ToList().FindIndex(d => d.UserCostumeItem != null);
 
             SceneLoader.Click(Main + ".OnClickCostumeManagement");
             SceneLoader.Frames(15);
-            Assert.Equal("2/20", Label("CostumeManagementPopup(Clone)/inventoryCapacity"));
-            Assert.Equal("2/50", Label("CostumeManagementPopup(Clone)/collectionCount"));
-            Assert.Equal("4.0", Label("CostumeManagementPopup(Clone)/collectionPercent"));
+            Assert.Equal("2/20", Player.Label("CostumeManagementPopup(Clone)/inventoryCapacity"));
+            Assert.Equal("2/50", Player.Label("CostumeManagementPopup(Clone)/collectionCount"));
+            Assert.Equal("4.0", Player.Label("CostumeManagementPopup(Clone)/collectionPercent"));
             SceneLoader.Click("CostumeInventorySlot.OnClick", owned);
-            Assert.True(IsOpen("EquipCostumePopup"));
+            Assert.True(Player.IsOpen("EquipCostumePopup"));
             SceneLoader.Click("EquipCostumePopup.OnClickConfirm");
-            Assert.True(Shown(Model + "free_T(Clone)"));
-            Assert.False(Shown(Model + "school_typeA(Clone)"));
+            Assert.True(Player.Shown(Model + "free_T(Clone)"));
+            Assert.False(Player.Shown(Model + "school_typeA(Clone)"));
             Assert.Equal(1, UserManager.Inst.GetCurrentCostumeItem().CostumeCollectionId);
 
             SceneLoader.Click("CostumeManagementPopup.OnUIEventClosePopup");
             SceneLoader.Frames(20);
-            Assert.False(IsOpen("CostumeManagementPopup"));
+            Assert.False(Player.IsOpen("CostumeManagementPopup"));
         }
         [Fact]
         public void TheShopPaysAfterTheAdAndCountsItsCooldownDown()
         {
             NewPlayer(2, 1);
-            JustAfterTick();
-            BigInteger hearts = Hearts;
+            Player.NextSecond();
+            BigInteger hearts = Player.Hearts;
             SceneLoader.Click("ShopSlot.OnClickBuy", 0);
             SceneLoader.Frames(5);
             // Item 1: 35 seconds of the passive income (50 a second).
-            Assert.Equal(hearts + 35 * 50, Hearts);
+            Assert.Equal(hearts + 35 * 50, Player.Hearts);
             SceneLoader.Click("ShopSlot.OnClickBuy", 1);
             SceneLoader.Frames(5);
             Assert.Equal(10, (int)UserManager.Inst.GetGemResource().Amount);
             Assert.Contains("+1.750A Hearts", Notices());
             Assert.Contains("+10 Gems", Notices());
-            Assert.Equal("15:00", Label("ShopSlot(Clone)/Cooltime"));
-            Assert.Equal("15:00", Label("ShopSlot(Clone)/Cooltime #2"));
-            Assert.False(Shown(Main + "/shopUIGrid/ShopSlot(Clone)/buyButton"));
+            Assert.Equal("15:00", Player.Label("ShopSlot(Clone)/Cooltime"));
+            Assert.Equal("15:00", Player.Label("ShopSlot(Clone)/Cooltime #2"));
+            Assert.False(Player.Shown(Main + "/shopUIGrid/ShopSlot(Clone)/buyButton"));
 
-            JustAfterTick();
-            Assert.Equal("14:59", Label("ShopSlot(Clone)/Cooltime"));
-            Assert.Equal("10", Label(Main + "/GemResource"));
+            Player.NextSecond();
+            Assert.Equal("14:59", Player.Label("ShopSlot(Clone)/Cooltime"));
+            Assert.Equal("10", Player.Label(Main + "/GemResource"));
         }
 
         [Fact]
@@ -197,48 +143,44 @@ namespace Game.Tests.Jobs
             SceneLoader.Click("ShopSlot.OnClickBuy", 1);
             SceneLoader.Frames(5);
             Assert.Equal(0, (int)UserManager.Inst.GetGemResource().Amount);
-            Assert.Equal("", Label("ShopSlot(Clone)/Cooltime #2"));
+            Assert.Equal("", Player.Label("ShopSlot(Clone)/Cooltime #2"));
 
             SceneLoader.Click("ShopSlot.OnClickBuy", 1);
             SceneLoader.Frames(5);
             Assert.Equal(10, (int)UserManager.Inst.GetGemResource().Amount);
-            Assert.Matches("^1[45]:[0-5][0-9]$", Label("ShopSlot(Clone)/Cooltime #2"));
+            Assert.Matches("^1[45]:[0-5][0-9]$", Player.Label("ShopSlot(Clone)/Cooltime #2"));
         }
         [Fact]
         public void AMetAchievementPaysItsMultiplierAndTheBadgeFollows()
         {
             // 10.070G hearts: the first step of the hearts chain (1.000G) is met.
             NewPlayer(7, 1);
-            Assert.True(Shown(Main + "/achievementNotiRoot"));
+            Assert.True(Player.Shown(Main + "/achievementNotiRoot"));
             SceneLoader.Click(Main + ".OnClickAchievement");
             SceneLoader.Frames(15);
             Assert.Equal(new[] { "1/250", "10.070G/1.000G", "1/3000" }, Labels("AchievementSlot(Clone)/ProgressLabel"));
 
             // Yuna Lv.250 is not reached: its reward stays locked.
             SceneLoader.Click("AchievementSlot.OnClickReward", 0);
-            Assert.Equal("+50 per second", Label(Main + "/TickIncomeAmount"));
+            Assert.Equal("+50 per second", Player.Label(Main + "/TickIncomeAmount"));
             SceneLoader.Click("AchievementSlot.OnClickReward", 1);
-            Assert.Equal("+150 per second", Label(Main + "/TickIncomeAmount"));
-            Assert.Equal("+30 per tap", Label(Main + "/TabIncomeAmount"));
-            Assert.Equal("Heart Collector(II)", Label("AchievementSlot(Clone)/Name #2"));
-            Assert.False(Shown(Main + "/achievementNotiRoot"));
+            Assert.Equal("+150 per second", Player.Label(Main + "/TickIncomeAmount"));
+            Assert.Equal("+30 per tap", Player.Label(Main + "/TabIncomeAmount"));
+            Assert.Equal("Heart Collector(II)", Player.Label("AchievementSlot(Clone)/Name #2"));
+            Assert.False(Player.Shown(Main + "/achievementNotiRoot"));
 
             SceneLoader.Click("AchievementPopup.OnUIEventClosePopup");
             SceneLoader.Frames(20);
-            Assert.False(IsOpen("AchievementPopup"));
+            Assert.False(Player.IsOpen("AchievementPopup"));
             Assert.Equal(new[] { "Total income x3!" }, Notices());
         }
 
         [Fact]
         public void NoticesKeepToTheFrameAndExpireOnTimeOrOnTheirCondition()
         {
-            NewPlayer(0, 0);
+            Player.New();
             Assert.Equal(new[] { "Collect Hearts by tapping Yuna (10/100)" }, Notices());
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.Close");
-            Tap();
+            Player.Grant(2);
             Assert.Empty(Notices());
 
             SceneLoader.Click("GeneratorSlot.OnClickUpgrade");

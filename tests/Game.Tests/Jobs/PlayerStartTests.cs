@@ -13,15 +13,9 @@ namespace Game.Tests.Jobs
     [Collection("Engine")]
     public class PlayerStartTests
     {
-        const string Main = "YunaRoomSkillSceneConfig";
+        const string Main = Player.Main;
 
         string dataDir = Path.Combine(Path.GetTempPath(), "PlayerStartTests", Guid.NewGuid().ToString("N"));
-
-        void Launch()
-        {
-            SceneLoader.Setup(dataDir);
-            SceneLoader.Load(Main);
-        }
 
         /// <summary>
         /// The app comes back and quits, then starts again with the same data folder (resumed first:
@@ -31,73 +25,41 @@ namespace Game.Tests.Jobs
         {
             SceneLoader.Resume();
             SceneLoader.Quit();
-            Launch();
-        }
-
-        /// <summary>Starts the main scene, then the debug popup's New clears the save and reloads it.</summary>
-        void NewPlayer()
-        {
-            Launch();
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickNew");
+            Player.Launch(dataDir);
         }
 
         /// <summary>A new player past the intro, with the tutorial popup closed.</summary>
         void NewPlayerInGame()
         {
-            NewPlayer();
+            Player.StartNew(dataDir);
             SceneLoader.Frames(3);
             SceneLoader.Click("CommonPopupOne.Close");
         }
 
+        /// <summary>The label at exactly this path, or null.</summary>
         static string Label(string path)
         {
             return SceneLoader.OnScreen().Where(p => p.Key == path).Select(p => p.Value).FirstOrDefault();
         }
 
-        static bool IsOpen(string popup)
-        {
-            return SceneLoader.OnScreen().Any(p => p.Key == "popup " + popup);
-        }
-
-        static BigInteger Hearts
-        {
-            get { return UserManager.Inst.GetHeartResource().Amount; }
-        }
-
-        static void Tap()
-        {
-            SceneLoader.Click(Main + ".OnPressStartBattleTab");
-            SceneLoader.Click(Main + ".OnPressFinishBattleTab");
-        }
-
-        /// <summary>Runs frames until the machine clock enters the next second, then the frame that ticks.</summary>
-        static void NextSecond()
-        {
-            DateTime second = UserManager.NowSecond;
-            while (UserManager.NowSecond == second)
-                SceneLoader.Wait(0.02);
-            SceneLoader.Frames(1);
-        }
-
         [Fact]
         public void NewPlayerSeesTheIntroThenTheTutorial()
         {
-            NewPlayer();
+            Player.StartNew(dataDir);
             Assert.Equal(0, UserManager.Inst.GetTutorialQuestId());
             Assert.Equal("0", Label(Main + "/BasicResource"));
             Assert.Equal("0", Label(Main + "/GemResource"));
             Assert.Equal("+10 per tap", Label(Main + "/TabIncomeAmount"));
             Assert.Equal("+0 per second", Label(Main + "/TickIncomeAmount"));
             Intro intro = Resources.FindObjectsOfTypeAll(typeof(Intro)).Cast<Intro>().Single(i => i.GameRoot == SceneLoader.Scene.gameObject);
-            Assert.False(IsOpen("CommonPopupOne"));
+            Assert.False(Player.IsOpen("CommonPopupOne"));
 
             // The intro's animation ends: AnimationFinished -> Intro.OnGameStart -> Tutorial().
             SceneLoader.Frames(2);
             Assert.False(intro.NextIntroDirectionRoot.activeSelf);
             Assert.Equal(1, UserManager.Inst.GetTutorialQuestId());
             Assert.Equal(TableManager.Inst.GetFirstConversation(), Label(Main + "/yunaTalk/text"));
-            Assert.True(IsOpen("CommonPopupOne"));
+            Assert.True(Player.IsOpen("CommonPopupOne"));
             Assert.Equal(GgUtil.GetSystemString(eSystemStringType.Tutorial_2000022), Label("UI Root/Camera/CommonPopupOne(Clone)/text"));
         }
 
@@ -106,8 +68,8 @@ namespace Game.Tests.Jobs
         {
             NewPlayerInGame();
             DebugPopup.AutoTorch = false;
-            Tap();
-            Assert.Equal(10, Hearts);
+            Player.Tap();
+            Assert.Equal(10, Player.Hearts);
             Assert.Equal("10", Label(Main + "/BasicResource"));
             Assert.Equal("10", Label(Main + "/countingPool/origin(Clone)/label"));
             // Yuna reacts: her voice fades up.
@@ -122,13 +84,13 @@ namespace Game.Tests.Jobs
             SceneLoader.Wait(0.5);
             SceneLoader.Click(Main + ".OnPressFinishBattleTab");
             double seconds = held.Elapsed.TotalSeconds;
-            BigInteger taps = (Hearts - 10) / 10;
+            BigInteger taps = (Player.Hearts - 10) / 10;
             Assert.InRange((double)taps, 3, seconds / 0.1 + 1);
-            Assert.Equal(Hearts.ToString(), Label(Main + "/BasicResource"));
+            Assert.Equal(Player.Hearts.ToString(), Label(Main + "/BasicResource"));
             Assert.All(SceneLoader.OnScreen().Where(p => p.Key.StartsWith(Main + "/countingPool/")), p => Assert.Equal("10", p.Value));
-            BigInteger released = Hearts;
+            BigInteger released = Player.Hearts;
             SceneLoader.Wait(0.15);
-            Assert.Equal(released, Hearts);
+            Assert.Equal(released, Player.Hearts);
             DebugPopup.AutoTorch = false;
         }
 
@@ -136,12 +98,8 @@ namespace Game.Tests.Jobs
         public void PassiveIncomeTicksEachSecondWithSkill3BonusAndNotWhilePaused()
         {
             NewPlayerInGame();
-            Tap();
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            for (int i = 0; i < 9; ++i)
-                SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.Close");
-            Tap();
+            Player.Tap();
+            Player.Grant(9);
             // Yuna Lv.501 grants skill 3; the first room item earns 50 a second.
             for (int i = 0; i < 5; ++i)
                 SceneLoader.Click("TapResourceGeneratorSlot.OnClickUpgrade_100");
@@ -149,29 +107,29 @@ namespace Game.Tests.Jobs
             Assert.Equal("+50 per second", Label(Main + "/TickIncomeAmount"));
 
             SceneLoader.Pause();
-            BigInteger before = Hearts;
-            NextSecond();
-            Assert.Equal(before, Hearts);
+            BigInteger before = Player.Hearts;
+            Player.NextSecond();
+            Assert.Equal(before, Player.Hearts);
             // Resuming pays the time away as idle income, and ticks count from then on.
             SceneLoader.Resume();
-            before = Hearts;
-            NextSecond();
-            Assert.Equal(50, Hearts - before);
+            before = Player.Hearts;
+            Player.NextSecond();
+            Assert.Equal(50, Player.Hearts - before);
             Assert.Equal("+50", Label(Main + "/TickIncomeResource"));
 
             // Skill 3 raises the income by 500% while it runs.
             SceneLoader.Click("ActiveTapSkillCooltimeSlot.OnClick", 2);
             Assert.Equal("+300 per second", Label(Main + "/TickIncomeAmount"));
-            before = Hearts;
-            NextSecond();
-            Assert.Equal(300, Hearts - before);
+            before = Player.Hearts;
+            Player.NextSecond();
+            Assert.Equal(300, Player.Hearts - before);
             Assert.Equal("+300", Label(Main + "/TickIncomeResource"));
         }
 
         [Fact]
         public void TalkBubbleShowsTheFirstLineThenRandomLinesInTurn()
         {
-            NewPlayer();
+            Player.StartNew(dataDir);
             SceneLoader.Frames(3);
             string line = Label(Main + "/yunaTalk/text");
             Assert.Equal(TableManager.Inst.GetFirstConversation(), line);
@@ -191,13 +149,8 @@ namespace Game.Tests.Jobs
         public void PauseSavesAndARestartLoadsTheSameGame()
         {
             NewPlayerInGame();
-            Tap();
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            for (int i = 0; i < 4; ++i)
-                SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.OnClickGem100");
-            SceneLoader.Click("DebugPopup.Close");
-            Tap();
+            Player.Tap();
+            Player.Grant(4, 1);
             SceneLoader.Click("TapResourceGeneratorSlot.OnClickUpgrade_100");
             SceneLoader.Click("GeneratorSlot.OnClickUpgrade");
             SceneLoader.Click("CostumeSlot.OnClickBuy");
@@ -215,12 +168,12 @@ namespace Game.Tests.Jobs
             Assert.Equal(first, File.ReadAllBytes(save + ".bak"));
             Assert.True(File.Exists(save));
             UserManager user = UserManager.Inst;
-            BigInteger hearts = Hearts, income = user.GetTickIncomeSum();
+            BigInteger hearts = Player.Hearts, income = user.GetTickIncomeSum();
             object[] saved = { user.GetGemResource().Amount, user.GetTutorialQuestId(), user.GetCurrentUserCostumeId(), user.GetCostumeCount(), Levels(user) };
             Restart();
             user = UserManager.Inst;
             // Idle income for the moments between save and restart may come on top.
-            Assert.InRange((double)(Hearts - hearts), 0, (double)(income * 5));
+            Assert.InRange((double)(Player.Hearts - hearts), 0, (double)(income * 5));
             Assert.Equal(saved, new object[] { user.GetGemResource().Amount, user.GetTutorialQuestId(), user.GetCurrentUserCostumeId(), user.GetCostumeCount(), Levels(user) });
             Assert.Equal("Lv.101", Label(Main + "/tapSkillFrame/tapResourceGeneratorSlot/Level"));
             Assert.Equal("Lv.1", Label(Main + "/generatorUIGrid/GeneratorSlot_2/Level"));
@@ -240,34 +193,31 @@ namespace Game.Tests.Jobs
         BigInteger ComeBackAfter(TimeSpan away)
         {
             NewPlayerInGame();
-            Tap();
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.Close");
-            Tap();
+            Player.Tap();
+            Player.Grant(1);
             SceneLoader.Click("GeneratorSlot.OnClickUpgrade");
             SceneLoader.Pause();
             // The save as if made that long ago, through the project's own save and load.
             UserBinary.Save(UserBinary.Load(), UserManager.Now - away);
             Restart();
-            return Hearts;
+            return Player.Hearts;
         }
 
         /// <summary>Paid since hearts, besides what a tick or two of the 50 a second may have paid meanwhile.</summary>
         static void AssertPaid(int paid, BigInteger hearts)
         {
-            Assert.InRange((double)(Hearts - hearts - paid), 0, 100);
+            Assert.InRange((double)(Player.Hearts - hearts - paid), 0, 100);
         }
 
         [Fact]
         public void IdleIncomeAdPaysDoubleForAtMostTwoHours()
         {
             BigInteger hearts = ComeBackAfter(TimeSpan.FromHours(3));
-            Assert.True(IsOpen("IdleIncomeADPopup"));
-            Assert.Equal(hearts, Hearts);
+            Assert.True(Player.IsOpen("IdleIncomeADPopup"));
+            Assert.Equal(hearts, Player.Hearts);
             SceneLoader.Click("IdleIncomeADPopup.OnClickConfirm");
             SceneLoader.Frames(3);
-            Assert.True(IsOpen("IdleIncomeADCompletePopup"));
+            Assert.True(Player.IsOpen("IdleIncomeADCompletePopup"));
             Assert.Equal("Get 720.000A Hearts", Label("UI Root/Camera/IdleIncomeADCompletePopup(Clone)/IncomeMessage"));
             SceneLoader.Click("IdleIncomeADCompletePopup.Close");
             AssertPaid(2 * 50 * 2 * 60 * 60, hearts);
@@ -279,13 +229,13 @@ namespace Game.Tests.Jobs
             BigInteger hearts = ComeBackAfter(TimeSpan.FromMinutes(20));
             SceneLoader.Click("IdleIncomeADPopup.Close");
             AssertPaid(50 * 20 * 60, hearts);
-            Assert.False(IsOpen("IdleIncomeADCompletePopup"));
+            Assert.False(Player.IsOpen("IdleIncomeADCompletePopup"));
         }
 
         [Fact]
         public void EscapeSendsTheAppToTheBackground()
         {
-            Launch();
+            Player.Launch(dataDir);
             AndroidJavaObject.MovedTaskToBack = false;
             SceneLoader.Key("Escape");
             Assert.True(AndroidJavaObject.MovedTaskToBack);
@@ -294,7 +244,7 @@ namespace Game.Tests.Jobs
         [Fact]
         public void InstagramButtonOpensItsUrl()
         {
-            Launch();
+            Player.Launch(dataDir);
             TextWriter console = Console.Out;
             StringWriter output = new StringWriter();
             Console.SetOut(output);

@@ -1,6 +1,3 @@
-using System;
-using System.IO;
-using System.Linq;
 using System.Numerics;
 using DefineStruct;
 using Xunit;
@@ -10,44 +7,13 @@ namespace Game.Tests.Jobs
     [Collection("Engine")]
     public class SkillTests
     {
-        /// <summary>
-        /// A new player (the debug popup's New) past the intro, one tap in, then hearts and gems
-        /// from the debug popup, a tap that shows them, and Yuna levelled up 100 at a time.
-        /// </summary>
-        internal static void NewPlayer(int heartClicks = 0, int gemClicks = 0, int yunaHundreds = 0)
+        /// <summary>A new player with hearts and gems from the debug popup (see Player.New), then Yuna levelled up 100 at a time.</summary>
+        static void NewPlayer(int heartClicks, int gemClicks, int yunaHundreds = 0)
         {
-            SceneLoader.Setup(Path.Combine(Path.GetTempPath(), "SkillTests", Guid.NewGuid().ToString("N")));
-            SceneLoader.Load("YunaRoomSkillSceneConfig");
-            SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickNew");
-            SceneLoader.Frames(5);
-            SceneLoader.Click("CommonPopupOne.Close");
-            Tap();
-            if (heartClicks + gemClicks == 0)
-                return;
-            SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
-            for (int i = 0; i < heartClicks; ++i)
-                SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            for (int i = 0; i < gemClicks; ++i)
-                SceneLoader.Click("DebugPopup.OnClickGem100");
-            SceneLoader.Click("DebugPopup.Close");
-            Tap();
+            Player.New(heartClicks, gemClicks);
             for (int i = 0; i < yunaHundreds; ++i)
                 SceneLoader.Click("TapResourceGeneratorSlot.OnClickUpgrade_100");
         }
-
-        internal static void Tap()
-        {
-            SceneLoader.Click("YunaRoomSkillSceneConfig.OnPressStartBattleTab");
-            SceneLoader.Click("YunaRoomSkillSceneConfig.OnPressFinishBattleTab");
-        }
-
-        internal static string Label(string pathEnd)
-        {
-            return SceneLoader.OnScreen().First(p => p.Key.EndsWith(pathEnd)).Value;
-        }
-
-        static BigInteger Hearts { get { return UserManager.Inst.GetHeartResource().Amount; } }
 
         [Fact]
         public void ActiveSkillsUpgradeInGemsRunTheirEffectsAndCoolDown()
@@ -61,29 +27,29 @@ namespace Game.Tests.Jobs
             SceneLoader.Click("ActiveTapSkillSlot.OnClickUpgrade", 0);
             SceneLoader.Click("LevelUpSkillPopup.OnClickConfirm");
             Assert.Equal(0, um.GetGemResource().Amount);
-            Assert.Equal("Lv.02", Label("activeTapSkillSlotList_1/Level"));
+            Assert.Equal("Lv.02", Player.Label("activeTapSkillSlotList_1/Level"));
             // With no gems left the button is off: nothing opens.
             SceneLoader.Click("ActiveTapSkillSlot.OnClickUpgrade", 0);
             Assert.DoesNotContain(SceneLoader.OnScreen(), p => p.Key == "popup LevelUpSkillPopup");
 
             // Skill 2 pays 5000 taps at once; skill 3 makes a tap pay 600%.
-            BigInteger tap = um.GetTabIncome(), before = Hearts;
+            BigInteger tap = um.GetTabIncome(), before = Player.Hearts;
             SceneLoader.Click("ActiveTapSkillCooltimeSlot.OnClick", 1);
-            Assert.Equal(before + tap * 5000, Hearts);
+            Assert.Equal(before + tap * 5000, Player.Hearts);
             SceneLoader.Click("ActiveTapSkillCooltimeSlot.OnClick", 2);
             Assert.Equal(tap * 6, um.GetTabIncome());
-            Assert.Contains((tap * 6).ToUIString(), Label("/TabIncomeAmount"));
+            Assert.Contains((tap * 6).ToUIString(), Player.Label("/TabIncomeAmount"));
 
             // Skill 1 taps 10 times a second by itself.
-            before = Hearts;
+            before = Player.Hearts;
             SceneLoader.Click("ActiveTapSkillCooltimeSlot.OnClick", 0);
-            Assert.Equal("06:00", Label("activeTapSkillCooltimeSlotList_1/LeftActivationTime"));
+            Assert.Equal("06:00", Player.Label("activeTapSkillCooltimeSlotList_1/LeftActivationTime"));
             SceneLoader.Wait(1.1);
-            Assert.True(Hearts - before >= tap * 6 * 10);
+            Assert.True(Player.Hearts - before >= tap * 6 * 10);
 
             // Skill 1 runs 6 minutes at Lv.2, skill 2 cools down for an hour, counted each tick.
-            Assert.StartsWith("05:5", Label("activeTapSkillCooltimeSlotList_1/LeftActivationTime"));
-            Assert.StartsWith("59:5", Label("activeTapSkillCooltimeSlotList_2/LeftCoolTime"));
+            Assert.StartsWith("05:5", Player.Label("activeTapSkillCooltimeSlotList_1/LeftActivationTime"));
+            Assert.StartsWith("59:5", Player.Label("activeTapSkillCooltimeSlotList_2/LeftCoolTime"));
         }
 
         [Fact]
@@ -114,12 +80,12 @@ namespace Game.Tests.Jobs
             Assert.Null(skill1.UserSkillActiveHistory);
             User.UserAdRechargeSkillHistory recharge = UserManager.Inst.GetAdRechargeSkillHistoryData().UserAdRechargeSkillHistory;
             Assert.Equal(900, (recharge.ActivateReadyTime - recharge.ActivateStartTime).TotalSeconds);
-            Assert.Equal("15:00", Label("activeTapSkillCooltimeRechargeSlot/LeftCoolTime"));
+            Assert.Equal("15:00", Player.Label("activeTapSkillCooltimeRechargeSlot/LeftCoolTime"));
 
             // Skill 1 taps no more; skill 4 goes on.
-            BigInteger before = Hearts;
+            BigInteger before = Player.Hearts;
             SceneLoader.Wait(2.1);
-            Assert.Equal(before + UserManager.Inst.GetTabIncome(), Hearts);
+            Assert.Equal(before + UserManager.Inst.GetTabIncome(), Player.Hearts);
         }
 
         [Fact]
@@ -137,11 +103,11 @@ namespace Game.Tests.Jobs
             SceneLoader.Click("PassiveTapSkillSlot.OnClickUpgrade", 0);
             SceneLoader.Click("LevelUpSkillPopup.OnClickConfirm");
             Assert.Equal(1000, um.GetGemResource().Amount);
-            Assert.Equal("Lv.02", Label("passiveTapSkillSlotList_1/Level"));
+            Assert.Equal("Lv.02", Player.Label("passiveTapSkillSlotList_1/Level"));
             // One tap in 2 s: the upgrade's cycle has replaced the first one.
-            BigInteger before = Hearts;
+            BigInteger before = Player.Hearts;
             SceneLoader.Wait(2.1);
-            Assert.Equal(before + tap, Hearts);
+            Assert.Equal(before + tap, Player.Hearts);
 
             // Skill 5 raises a tap's income by 10%.
             SceneLoader.Click("PassiveTapSkillSlot.OnClickPurchase", 1);

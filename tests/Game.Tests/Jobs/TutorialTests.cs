@@ -23,13 +23,13 @@ namespace Game.Tests.Jobs
         [Fact]
         public void CompletedQuestsAdvanceAndShowTheirPopupsOneAfterAnotherThenTheirNotices()
         {
-            SkillTests.NewPlayer();
+            Player.New();
             Assert.Equal(1, UserManager.Inst.GetTutorialQuestId());
             Assert.Equal(new[] { "Collect Hearts by tapping Yuna (10/100)" }, Notices());
 
             // 100 hearts complete quest 1: its popup first, its notices once it closes.
             for (int i = 0; i < 9; ++i)
-                SkillTests.Tap();
+                Player.Tap();
             Assert.Equal(2, UserManager.Inst.GetTutorialQuestId());
             Assert.Equal(new[] { "CommonPopupOne: Well done! Spend Hearts to level up Yuna." }, Popups());
             Assert.Empty(Notices());
@@ -37,11 +37,7 @@ namespace Game.Tests.Jobs
             Assert.Equal(new[] { "Quest complete: Collect Hearts by tapping Yuna", "Level up Yuna (1/5)" }, Notices());
 
             // Yuna Lv.11 and Lv.31 complete quests 2 and 3: their popups open one at a time.
-            SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            SceneLoader.Click("DebugPopup.Close");
-            SkillTests.Tap();
+            Player.Grant(2);
             for (int i = 0; i < 3; ++i)
                 SceneLoader.Click("TapResourceGeneratorSlot.OnClickUpgrade_10");
             Assert.Equal(4, UserManager.Inst.GetTutorialQuestId());

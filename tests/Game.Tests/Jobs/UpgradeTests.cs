@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Numerics;
@@ -16,72 +15,20 @@ namespace Game.Tests.Jobs
     [Collection("Engine")]
     public class UpgradeTests
     {
-        const string Main = "YunaRoomSkillSceneConfig";
+        const string Main = Player.Main;
         const string Slot2 = Main + "/generatorUIGrid/GeneratorSlot_2/";
         const string Yuna = Main + "/tapSkillFrame/tapResourceGeneratorSlot/";
 
-        /// <summary>
-        /// A new player (the debug popup's New) past the intro with one tap, then the debug popup's
-        /// +1000x hearts and +100 gems, and a tap that refreshes the screen.
-        /// </summary>
+        /// <summary>A new player with hearts and gems from the debug popup (see Player.New), every popup past the intro closed.</summary>
         static void NewPlayer(int heartClicks, int gemClicks = 0)
         {
-            SceneLoader.Setup(Path.Combine(Path.GetTempPath(), "UpgradeTests", Guid.NewGuid().ToString("N")));
-            SceneLoader.Load(Main);
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickNew");
-            SceneLoader.Frames(5);
-            CloseAll();
-            Tap();
-            if (heartClicks + gemClicks == 0)
-                return;
-            SceneLoader.Click(Main + ".OnClickDebugPopup");
-            for (int i = 0; i < heartClicks; ++i)
-                SceneLoader.Click("DebugPopup.OnClickHeart1000");
-            for (int i = 0; i < gemClicks; ++i)
-                SceneLoader.Click("DebugPopup.OnClickGem100");
-            SceneLoader.Click("DebugPopup.Close");
-            Tap();
-        }
-
-        static void Tap()
-        {
-            SceneLoader.Click(Main + ".OnPressStartBattleTab");
-            SceneLoader.Click(Main + ".OnPressFinishBattleTab");
+            Player.New(heartClicks, gemClicks, closeAll: true);
         }
 
         static void Click(string classDotMethod, int times = 1, int index = 0)
         {
             for (int i = 0; i < times; ++i)
                 SceneLoader.Click(classDotMethod, index);
-        }
-
-        /// <summary>Closes the open popups one by one (queued ones open in turn); what each was.</summary>
-        static List<string> CloseAll()
-        {
-            List<string> closed = new List<string>();
-            for (string popup; (popup = SceneLoader.OnScreen().Select(p => p.Key).FirstOrDefault(k => k.StartsWith("popup "))) != null;)
-            {
-                string name = popup.Substring(6).Split(' ')[0];
-                closed.Add(name == "GetSkillPopup" ? "skill " + Label("GetSkillPopup(Clone)/skillName") : name);
-                SceneLoader.Click(name + ".Close");
-            }
-            return closed;
-        }
-
-        static string Label(string pathEnd)
-        {
-            return SceneLoader.OnScreen().Where(p => p.Key.EndsWith(pathEnd)).Select(p => p.Value).FirstOrDefault();
-        }
-
-        static bool Shown(string path)
-        {
-            return GameObject.Find(path) != null;
-        }
-
-        static BigInteger Hearts
-        {
-            get { return UserManager.Inst.GetHeartResource().Amount; }
         }
 
         /// <summary>The tutorial played through: Yuna and room item 1 to Lv.31, both doubled, a costume bought.</summary>
@@ -95,7 +42,7 @@ namespace Game.Tests.Jobs
             Click("GeneratorSlot.OnClickDoubleBonus");
             Click("CostumeSlot.OnClickBuy");
             SceneLoader.Frames(30);
-            CloseAll();
+            Player.CloseAll();
             Assert.False(UserManager.Inst.IsTutorial());
         }
 
@@ -103,35 +50,35 @@ namespace Game.Tests.Jobs
         public void RoomItemUpgradesPayTheirCostRaiseIncomeAndShowTheProp()
         {
             NewPlayer(heartClicks: 3);
-            Assert.False(Shown(Main + "/roomUpgrade/prop2/m_spriteProp"));
+            Assert.False(Player.Shown(Main + "/roomUpgrade/prop2/m_spriteProp"));
 
             // x1 buys the item for the cost it shows: 50 hearts a second, the costumes' and the
             // shop's offers follow, and the prop is unlocked in the room with the level-up sound.
-            BigInteger before = Hearts;
-            string cost = Label(Slot2 + "UpgradeCost_1");
+            BigInteger before = Player.Hearts;
+            string cost = Player.Label(Slot2 + "UpgradeCost_1");
             Click("GeneratorSlot.OnClickUpgrade");
-            Assert.Equal(cost, (before - Hearts).ToUIString());
-            Assert.Equal("Lv.1", Label(Slot2 + "Level"));
-            Assert.Equal("+50 per second", Label(Main + "/TickIncomeAmount"));
-            Assert.Equal("Requires: [00ff00]V[-] Room Item 1", Label("CostumeSlot_1/Desc"));
-            Assert.Equal("Watch an ad to get 1.750A Hearts.", Label("ShopSlot(Clone)/Desc"));
+            Assert.Equal(cost, (before - Player.Hearts).ToUIString());
+            Assert.Equal("Lv.1", Player.Label(Slot2 + "Level"));
+            Assert.Equal("+50 per second", Player.Label(Main + "/TickIncomeAmount"));
+            Assert.Equal("Requires: [00ff00]V[-] Room Item 1", Player.Label("CostumeSlot_1/Desc"));
+            Assert.Equal("Watch an ad to get 1.750A Hearts.", Player.Label("ShopSlot(Clone)/Desc"));
             SceneLoader.Frames(100);
-            Assert.True(Shown(Main + "/roomUpgrade/prop2/m_spriteProp"));
+            Assert.True(Player.Shown(Main + "/roomUpgrade/prop2/m_spriteProp"));
             Assert.Contains("m_audioClipLevelUpSound", AudioSource.Played);
 
             // x10 and x100 pay ten and a hundred levels at once.
-            before = Hearts;
-            cost = Label(Slot2 + "UpgradeCost_10_1");
+            before = Player.Hearts;
+            cost = Player.Label(Slot2 + "UpgradeCost_10_1");
             Click("GeneratorSlot.OnClickUpgrade_10");
-            Assert.Equal(cost, (before - Hearts).ToUIString());
-            Assert.Equal("Lv.11", Label(Slot2 + "Level"));
-            Assert.Equal("+550 per second", Label(Main + "/TickIncomeAmount"));
-            before = Hearts;
-            cost = Label(Slot2 + "UpgradeCost_100_1");
+            Assert.Equal(cost, (before - Player.Hearts).ToUIString());
+            Assert.Equal("Lv.11", Player.Label(Slot2 + "Level"));
+            Assert.Equal("+550 per second", Player.Label(Main + "/TickIncomeAmount"));
+            before = Player.Hearts;
+            cost = Player.Label(Slot2 + "UpgradeCost_100_1");
             Click("GeneratorSlot.OnClickUpgrade_100");
-            Assert.Equal(cost, (before - Hearts).ToUIString());
-            Assert.Equal("Lv.111", Label(Slot2 + "Level"));
-            Assert.Equal("+5.550A per second", Label(Main + "/TickIncomeAmount"));
+            Assert.Equal(cost, (before - Player.Hearts).ToUIString());
+            Assert.Equal("Lv.111", Player.Label(Slot2 + "Level"));
+            Assert.Equal("+5.550A per second", Player.Label(Main + "/TickIncomeAmount"));
         }
 
         [Fact]
@@ -139,12 +86,12 @@ namespace Game.Tests.Jobs
         {
             // 10 hearts do not cover room item 1 (1.600A).
             NewPlayer(heartClicks: 0);
-            Assert.True(Shown(Slot2 + "upgrade/disabled"));
+            Assert.True(Player.Shown(Slot2 + "upgrade/disabled"));
             Click("GeneratorSlot.OnClickUpgrade");
             Click("GeneratorSlot.OnClickUpgrade_100");
-            Assert.Equal(10, Hearts);
-            Assert.Equal("Not owned", Label(Slot2 + "Level"));
-            Assert.Equal("+0 per second", Label(Main + "/TickIncomeAmount"));
+            Assert.Equal(10, Player.Hearts);
+            Assert.Equal("Not owned", Player.Label(Slot2 + "Level"));
+            Assert.Equal("+0 per second", Player.Label(Main + "/TickIncomeAmount"));
         }
 
         [Fact]
@@ -152,16 +99,16 @@ namespace Game.Tests.Jobs
         {
             NewPlayer(heartClicks: 9);
             Click("TapResourceGeneratorSlot.OnClickUpgrade");
-            Assert.Equal("+20 per tap", Label(Main + "/TabIncomeAmount"));
+            Assert.Equal("+20 per tap", Player.Label(Main + "/TabIncomeAmount"));
             Click("TapResourceGeneratorSlot.OnClickUpgrade_10");
-            Assert.Equal("Lv.12", Label(Yuna + "Level"));
-            Assert.Equal("+120 per tap", Label(Main + "/TabIncomeAmount"));
+            Assert.Equal("Lv.12", Player.Label(Yuna + "Level"));
+            Assert.Equal("+120 per tap", Player.Label(Main + "/TabIncomeAmount"));
 
             // Lv.100, 300 and 500 grant skills 1, 2 and 3, each with its popup after the tutorial's.
             Click("TapResourceGeneratorSlot.OnClickUpgrade_100", 5);
-            Assert.Equal("Lv.512", Label(Yuna + "Level"));
-            Assert.Equal("+5.120A per tap", Label(Main + "/TabIncomeAmount"));
-            Assert.Equal(new[] { "skill Auto Tap", "skill Tap Burst", "skill Tap Boost" }, CloseAll().Where(p => p.StartsWith("skill ")));
+            Assert.Equal("Lv.512", Player.Label(Yuna + "Level"));
+            Assert.Equal("+5.120A per tap", Player.Label(Main + "/TabIncomeAmount"));
+            Assert.Equal(new[] { "skill Auto Tap", "skill Tap Burst", "skill Tap Boost" }, Player.CloseAll().Where(p => p.StartsWith("skill ")));
             Assert.All(UserManager.Inst.GetTapSkillProcessor().ActiveSkillDataList, s => Assert.Equal(1, s.UserSkill.Level));
         }
 
@@ -170,22 +117,22 @@ namespace Game.Tests.Jobs
         {
             NewPlayer(heartClicks: 3);
             Click("TapResourceGeneratorSlot.OnClickUpgrade_10", 2);
-            Assert.False(Shown(Yuna + "DoubleBonus"));
+            Assert.False(Player.Shown(Yuna + "DoubleBonus"));
             Click("TapResourceGeneratorSlot.OnClickUpgrade_10");
-            Assert.True(Shown(Yuna + "DoubleBonus"));
-            Assert.Equal("+310 per tap", Label(Main + "/TabIncomeAmount"));
+            Assert.True(Player.Shown(Yuna + "DoubleBonus"));
+            Assert.Equal("+310 per tap", Player.Label(Main + "/TabIncomeAmount"));
             Click("TapResourceGeneratorSlot.OnClickDoubleBonus");
-            Assert.False(Shown(Yuna + "DoubleBonus"));
-            Assert.Equal("+620 per tap", Label(Main + "/TabIncomeAmount"));
+            Assert.False(Player.Shown(Yuna + "DoubleBonus"));
+            Assert.Equal("+620 per tap", Player.Label(Main + "/TabIncomeAmount"));
             Assert.Contains(SceneLoader.OnScreen(), p => p.Value == "Yuna income doubled!");
 
             Click("GeneratorSlot.OnClickUpgrade");
             Click("GeneratorSlot.OnClickUpgrade_10", 3);
-            Assert.True(Shown(Slot2 + "DoubleBonus"));
-            Assert.Equal("+1.550A per second", Label(Main + "/TickIncomeAmount"));
+            Assert.True(Player.Shown(Slot2 + "DoubleBonus"));
+            Assert.Equal("+1.550A per second", Player.Label(Main + "/TickIncomeAmount"));
             Click("GeneratorSlot.OnClickDoubleBonus");
-            Assert.False(Shown(Slot2 + "DoubleBonus"));
-            Assert.Equal("+3.100A per second", Label(Main + "/TickIncomeAmount"));
+            Assert.False(Player.Shown(Slot2 + "DoubleBonus"));
+            Assert.Equal("+3.100A per second", Player.Label(Main + "/TickIncomeAmount"));
             Assert.Contains(SceneLoader.OnScreen(), p => p.Value == "Room Item 1 income doubled!");
         }
 
@@ -196,8 +143,8 @@ namespace Game.Tests.Jobs
             Click(Main + ".OnClickGeneratorTab");
             foreach (string tab in new[] { "Tab", "Generator", "Costume", "Shop" })
             {
-                Assert.Equal(tab == "Generator", Shown(Main + "/" + tab + "TabChecked"));
-                Assert.Equal(tab != "Generator", Shown(Main + "/" + tab + "TabDefault"));
+                Assert.Equal(tab == "Generator", Player.Shown(Main + "/" + tab + "TabChecked"));
+                Assert.Equal(tab != "Generator", Player.Shown(Main + "/" + tab + "TabDefault"));
             }
 
             Animation ui = GameObject.Find(Main + "/m_aniUIOnOff").GetComponent<Animation>();
