@@ -126,12 +126,15 @@ namespace Game.Tests.Jobs
             Assert.Equal(10, (int)UserManager.Inst.GetGemResource().Amount);
             Assert.Contains("+1.750A Hearts", Notices());
             Assert.Contains("+10 Gems", Notices());
-            Assert.Equal("15:00", Player.Label("ShopSlot(Clone)/Cooltime"));
-            Assert.Equal("15:00", Player.Label("ShopSlot(Clone)/Cooltime #2"));
+            // 15 minutes, less a second where the clock's second turned since the buy.
+            string cooltime = Player.Label("ShopSlot(Clone)/Cooltime");
+            Assert.Contains(cooltime, new[] { "15:00", "14:59" });
+            Assert.Contains(Player.Label("ShopSlot(Clone)/Cooltime #2"), new[] { "15:00", "14:59" });
             Assert.False(Player.Shown(Main + "/shopUIGrid/ShopSlot(Clone)/buyButton"));
 
             Player.NextSecond();
-            Assert.Equal("14:59", Player.Label("ShopSlot(Clone)/Cooltime"));
+            Assert.NotEqual(cooltime, Player.Label("ShopSlot(Clone)/Cooltime"));
+            Assert.StartsWith("14:5", Player.Label("ShopSlot(Clone)/Cooltime"));
             Assert.Equal("10", Player.Label(Main + "/GemResource"));
         }
 

@@ -43,7 +43,7 @@ namespace Game.Tests.Jobs
             // Skill 1 taps 10 times a second by itself.
             before = Player.Hearts;
             SceneLoader.Click("ActiveTapSkillCooltimeSlot.OnClick", 0);
-            Assert.Equal("06:00", Player.Label("activeTapSkillCooltimeSlotList_1/LeftActivationTime"));
+            Assert.Contains(Player.Label("activeTapSkillCooltimeSlotList_1/LeftActivationTime"), new[] { "06:00", "05:59" });
             SceneLoader.Wait(1.1);
             Assert.True(Player.Hearts - before >= tap * 6 * 10);
 
@@ -80,12 +80,13 @@ namespace Game.Tests.Jobs
             Assert.Null(skill1.UserSkillActiveHistory);
             User.UserAdRechargeSkillHistory recharge = UserManager.Inst.GetAdRechargeSkillHistoryData().UserAdRechargeSkillHistory;
             Assert.Equal(900, (recharge.ActivateReadyTime - recharge.ActivateStartTime).TotalSeconds);
-            Assert.Equal("15:00", Player.Label("activeTapSkillCooltimeRechargeSlot/LeftCoolTime"));
+            Assert.Contains(Player.Label("activeTapSkillCooltimeRechargeSlot/LeftCoolTime"), new[] { "15:00", "14:59" });
 
-            // Skill 1 taps no more; skill 4 goes on.
+            // Skill 1 taps no more; skill 4 goes on (its 2 s cycle taps once or twice in 2.1 s).
             BigInteger before = Player.Hearts;
             SceneLoader.Wait(2.1);
-            Assert.Equal(before + UserManager.Inst.GetTabIncome(), Player.Hearts);
+            BigInteger tap = UserManager.Inst.GetTabIncome();
+            Assert.Contains(Player.Hearts - before, new[] { tap, tap * 2 });
         }
 
         [Fact]
