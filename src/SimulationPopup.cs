@@ -62,11 +62,11 @@ public class SimulationPopup : Popup
     public void Initialize(UserField userField, DateTime now)
     {
         // The live save is round-tripped through JSON so the simulation mutates a separate copy;
-        // OnPostLoad restores the live object after the pre-save step.
+        // OnPostLoad reads the saved amounts back into the copy.
         userField.OnPreSave(now);
         string serialized = JsonWriter.Serialize(userField);
         this.userField = JsonReader.Deserialize<UserField>(serialized);
-        userField.OnPostLoad();
+        this.userField.OnPostLoad();
     }
 
     /// <summary>

@@ -71,13 +71,6 @@ namespace Bramero.Foundation
 				}
 			}
 
-			// The copy already holds every loaded entry, so this returns only when nothing was
-			// loaded and nothing persistent is held.
-			if (jsonStates.Count == 0)
-			{
-				return;
-			}
-
 			Preference pref = new Preference();
 
 			pref.SetDataDictionary(jsonStates);

@@ -20,8 +20,8 @@ namespace Game.Tests.Framework
     [Collection("Engine")]
     public class StateTests
     {
-        [Fact]
-        public void GameStateManager_saves_persistent_states_only()
+        /// <summary>Runs the body with PlayerPrefs in a fresh folder and a fresh state manager.</summary>
+        static void InFreshPrefs(System.Action body)
         {
             string before = Application.persistentDataPath;
             using (var dir = new TempDir())
@@ -30,16 +30,7 @@ namespace Game.Tests.Framework
                 try
                 {
                     GameStateManager.Restart();
-                    var manager = GameStateManager.Instance;
-                    manager.GetState<SavedProgress>().Level = 5;
-                    manager.GetState<SessionState>().Taps = 3;
-                    manager.Close();
-                    Assert.True(File.Exists(dir.Path + "/PlayerPrefs.json"));
-
-                    GameStateManager.Restart();
-                    manager = GameStateManager.Instance;
-                    Assert.Equal(5, manager.GetState<SavedProgress>().Level);
-                    Assert.Equal(0, manager.GetState<SessionState>().Taps);
+                    body();
                 }
                 finally
                 {
@@ -47,6 +38,38 @@ namespace Game.Tests.Framework
                     GameStateManager.Restart();
                 }
             }
+        }
+
+        [Fact]
+        public void GameStateManager_saves_persistent_states_only()
+        {
+            InFreshPrefs(() =>
+            {
+                var manager = GameStateManager.Instance;
+                manager.GetState<SavedProgress>().Level = 5;
+                manager.GetState<SessionState>().Taps = 3;
+                manager.Close();
+                Assert.True(File.Exists(Application.persistentDataPath + "/PlayerPrefs.json"));
+
+                GameStateManager.Restart();
+                manager = GameStateManager.Instance;
+                Assert.Equal(5, manager.GetState<SavedProgress>().Level);
+                Assert.Equal(0, manager.GetState<SessionState>().Taps);
+            });
+        }
+
+        [Fact]
+        public void Clearing_the_last_persistent_state_is_saved()
+        {
+            InFreshPrefs(() =>
+            {
+                GameStateManager.Instance.GetState<SavedProgress>().Level = 7;
+                GameStateManager.Instance.Save();
+                GameStateManager.Instance.ClearState<SavedProgress>();
+                GameStateManager.Instance.Save();
+                GameStateManager.Restart();
+                Assert.Equal(0, GameStateManager.Instance.GetState<SavedProgress>().Level);
+            });
         }
 
         [Fact]

@@ -137,11 +137,18 @@ namespace Game.Tests.Framework
         {
             Send("Bad");
             Send("Down");
+            Assert.Equal(new[] { WebErrorReason.BadRequest, WebErrorReason.NetworkError }, reasons);
+            Assert.Null(processor.LoginResult);
+            Assert.Equal(2, processor.DefaultErrors);
+        }
+
+        [Fact]
+        public void Unreachable_server_is_a_network_error_and_leaves_nothing_in_flight()
+        {
             caller.SetBaseUrl("http://127.0.0.1:" + Frames.FreePort() + "/");
             Send("Login");
-            Assert.Equal(new[] { WebErrorReason.BadRequest, WebErrorReason.NetworkError, WebErrorReason.NetworkError }, reasons);
-            Assert.Null(processor.LoginResult);
-            Assert.Equal(3, processor.DefaultErrors);
+            Assert.Equal(new[] { WebErrorReason.NetworkError }, reasons);
+            Assert.False(caller.IsActive);
         }
 
         [Fact]

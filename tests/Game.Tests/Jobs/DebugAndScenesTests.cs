@@ -78,6 +78,17 @@ namespace Game.Tests.Jobs
         }
 
         [Fact]
+        public void SimulationStartsFromTheSavedHearts()
+        {
+            Player.New(heartClicks: 1, dataDir: Data);
+            SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
+            SceneLoader.Click("DebugPopup.OnClickSimulator");
+            SceneLoader.TypeText("tapGeneratorLevel", "2");
+            SceneLoader.Click("SimulationPopup.OnClickSimulate");
+            Assert.EndsWith("Yuna 1=>2 (-100) h:10.020A->9.920A", Player.Label("/log/row0"));
+        }
+
+        [Fact]
         public void OtherScenesTapTickUpgradeAndPayCoins()
         {
             // YunaRoomLogicSceneConfig, on the main scene's save with hearts from the debug popup.

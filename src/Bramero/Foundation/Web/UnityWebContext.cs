@@ -72,6 +72,7 @@ namespace Bramero.Foundation.Web
 				{
 					errorCallback(requestKey, WebErrorReason.NetworkError, null,
 									UnityWebRequestExtension.GetNetworkErrorString(www));
+					ctxList.Remove(this);
 					return;
 				}
 
