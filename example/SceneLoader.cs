@@ -42,11 +42,16 @@ public static class SceneLoader
         { "RoomPropView.m_spriteProp_Additive", go => { Add(go, typeof(UISprite), 0); Add(go, typeof(telvania.UITweenAlpha), 0); } },
         // These popups scale in and out: a panel, its open and close tweens and UIPopupInOutScale.
         { "CostumeManagementPopup", ScalePopup }, { "AchievementPopup", ScalePopup },
+        // The zoom camera carries its orthographic zoom controller.
+        { "ZoomInCameraManager.m_cZoomInCamera", go => { Add(go, typeof(Camera), 0); Add(go, typeof(ZoomCameraController_Othographic), 1); } },
+        { "ZoomInCameraManager.m_goTweenObject", ZoomTweens },
     };
 
     /// <summary>Serialized data a script cannot run without (art names stand blank), by "Class.field"; made under the owner.</summary>
     static readonly Dictionary<string, Func<Transform, object>> Values = new Dictionary<string, Func<Transform, object>>
     {
+        { "ZoomCameraController_Othographic.m_cCamera", owner => owner.GetComponent<Camera>() },
+        { "ZoomInCameraManager.m_cZoomCameraController_Othographic", owner => owner.GetComponent<ZoomInCameraManager>().m_cZoomInCamera.GetComponent<ZoomCameraController_Othographic>() },
         { "SpriteAnimationLoopClick.spirteNameList", owner => new List<string> { "note_0", "note_1", "note_2" } },
         // The bottom tabs, one a category, each with its checked and its default look.
         { "YunaRoomSkillSceneView.CategoryTabList", owner => Enum.GetValues(typeof(UIView.BottomMenuCategoryType)).Cast<UIView.BottomMenuCategoryType>()
@@ -124,15 +129,19 @@ public static class SceneLoader
         GameObject camera = Child(ui.transform, "Camera");
         Add(camera, typeof(Camera), 0);
         Add(camera, typeof(UICamera), 0);
-        GameObject[] roots =
+        List<GameObject> roots = new List<GameObject>
         {
             ui, Root("CoroutineTaskManager", typeof(CoroutineTaskManager)), Root("FirebaseManager", typeof(telvania.FirebaseManager)),
-            Root("ObjectPoolRoot_NGUI", typeof(ObjectPoolRoot_NGUI)), Root("YunaFxRoot", typeof(YunaFxRoot)), Root(sceneClass, type),
+            Root("ObjectPoolRoot_NGUI", typeof(ObjectPoolRoot_NGUI)), Root("YunaFxRoot", typeof(YunaFxRoot)),
         };
+        // The main scene's room zoom: the screen wipe and the camera manager that RoomUpgrade's events reach.
+        if (sceneClass == Scenes[0])
+            roots.AddRange(new[] { Root("ScreenWipe", typeof(ScreenWipe)), Root("ZoomInCameraManager", typeof(ZoomInCameraManager)) });
+        roots.Add(Root(sceneClass, type));
         foreach (GameObject go in roots)
             go.SetActive(true);
         UICamera.currentCamera = camera.GetComponent<Camera>();
-        Scene = (MonoBehaviour)roots[roots.Length - 1].GetComponents<Component>().First(c => type.IsInstanceOfType(c));
+        Scene = (MonoBehaviour)roots[roots.Count - 1].GetComponents<Component>().First(c => type.IsInstanceOfType(c));
         Frame(1f / 60f);
         Frame(1f / 60f);
         return Scene;
@@ -356,6 +365,20 @@ public static class SceneLoader
             e.Values["oncomplete"] = tween == "OpenScale" ? "EndScale" : "CloseScale";
         }
         Add(go, typeof(UIPopupInOutScale), 0);
+    }
+
+    /// <summary>The zoom's tween object: its move to the room item and its return, whose end fades back to the UI camera.</summary>
+    static void ZoomTweens(GameObject go)
+    {
+        foreach (string tween in new[] { "MoveTarget", "ReturnOrigin" })
+        {
+            iTweenEvent e = go.AddComponent<iTweenEvent>();
+            e.tweenName = tween;
+            e.Values["position"] = Vector3.zero;
+            e.Values["time"] = 0.5f;
+        }
+        iTweenEvent.GetEvent(go, "ReturnOrigin").Values["oncomplete"] = "InActiveTweenObject";
+        iTweenEvent.GetEvent(go, "ReturnOrigin").Values["oncompletetarget"] = go.transform.parent.gameObject;
     }
 
     static GameObject Child(Transform parent, string name)

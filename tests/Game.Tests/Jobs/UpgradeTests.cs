@@ -62,9 +62,18 @@ namespace Game.Tests.Jobs
             Assert.Equal("+50 per second", Player.Label(Main + "/TickIncomeAmount"));
             Assert.Equal("Requires: [00ff00]V[-] Room Item 1", Player.Label("CostumeSlot_1/Desc"));
             Assert.Equal("Watch an ad to get 1.750A Hearts.", Player.Label("ShopSlot(Clone)/Desc"));
+            Camera zoom = GameObject.Find("ZoomInCameraManager/m_cZoomInCamera").GetComponent<Camera>();
             SceneLoader.Frames(100);
             Assert.True(Player.Shown(Main + "/roomUpgrade/prop2/m_spriteProp"));
             Assert.Contains("m_audioClipLevelUpSound", AudioSource.Played);
+
+            // Meanwhile the screen wiped to the zoom camera, whose tween object moved to the prop
+            // as it zoomed from 1 to 0.75; then both return and the wipe back hides the object.
+            Assert.InRange(zoom.orthographicSize, 0.75f, 0.77f);
+            Assert.True(Player.Shown("ZoomInCameraManager/m_goTweenObject"));
+            SceneLoader.Frames(120);
+            Assert.InRange(zoom.orthographicSize, 0.98f, 1f);
+            Assert.False(Player.Shown("ZoomInCameraManager/m_goTweenObject"));
 
             // x10 and x100 pay ten and a hundred levels at once.
             before = Player.Hearts;
