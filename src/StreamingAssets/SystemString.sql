@@ -29,7 +29,7 @@ INSERT INTO "SystemString" (i_StringID, s_Category, s_KO, s_EN, s_JA) VALUES
 (2000019, 'Tutorial', 'You have enough Hearts for a room item.', 'You have enough Hearts for a room item.', 'You have enough Hearts for a room item.'),
 (2000020, 'Tutorial', 'Room item income doubled!', 'Room item income doubled!', 'Room item income doubled!'),
 (2000021, 'Tutorial', 'All tutorial quests complete!', 'All tutorial quests complete!', 'All tutorial quests complete!'),
-(2000022, 'Tutorial', 'The tutorial starts again.', 'The tutorial starts again.', 'The tutorial starts again.'),
+(2000022, 'Tutorial', 'Welcome! Let''s start with the tutorial.', 'Welcome! Let''s start with the tutorial.', 'Welcome! Let''s start with the tutorial.'),
 (2000024, 'Tutorial', 'Tap income doubled!', 'Tap income doubled!', 'Tap income doubled!'),
 (2000025, 'Tutorial', 'Yuna now earns twice the Hearts for every tap.', 'Yuna now earns twice the Hearts for every tap.', 'Yuna now earns twice the Hearts for every tap.'),
 (2000027, 'Tutorial', 'Income per second doubled!', 'Income per second doubled!', 'Income per second doubled!'),
