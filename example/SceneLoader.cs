@@ -80,8 +80,7 @@ public static class SceneLoader
     /// <summary>Fields that hold a prefab rather than an object of the scene.</summary>
     static readonly HashSet<string> PrefabFields = new HashSet<string>
     {
-        "YunaRoomSkillSceneConfig.tutorialPrefabOriginal", "AnimationPoolSpray.origin",
-        "SpriteAnimationPoolSpray.origin", "TapResourceGeneratorSlot.m_pfFxLevelUp",
+        "YunaRoomSkillSceneConfig.tutorialPrefabOriginal", "AnimationPoolSpray.origin", "TapResourceGeneratorSlot.m_pfFxLevelUp",
     };
 
     static readonly HashSet<GameObject> assets = new HashSet<GameObject>();

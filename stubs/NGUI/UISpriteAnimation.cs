@@ -1,21 +1,15 @@
-// Stands in for NGUI's UISpriteAnimation. A plain stand-in: it shows, one after another, the
-// sprites of its UISprite's atlas whose names start with namePrefix (in name order), at
-// framesPerSecond, advancing with the frame loop.
+// Stands in for NGUI's UISpriteAnimation. A plain stand-in: it shows the sprites of its UISprite's
+// atlas once, one after another in name order, 30 a second, advancing with the frame loop.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UISpriteAnimation : MonoBehaviour
 {
-    // Settings, set by whoever builds the animation (a prefab in the engine).
-    public int framesPerSecond = 30;
-    public string namePrefix = "";
-    public bool loop = true;
-
     private bool mActive = true;
     private int mIndex;
     private float mDelta;
 
-    // True until the last frame has shown for its time (never ends when looping).
+    // True until the last frame has shown for its time.
     public bool isPlaying
     {
         get { return mActive; }
@@ -39,10 +33,10 @@ public class UISpriteAnimation : MonoBehaviour
 
     void Update()
     {
-        if (!mActive || framesPerSecond <= 0)
+        if (!mActive)
             return;
         List<string> frames = Frames();
-        float rate = 1f / framesPerSecond;
+        float rate = 1f / 30f;
         mDelta += Time.deltaTime;
         while (mActive && mDelta >= rate)
         {
@@ -50,9 +44,9 @@ public class UISpriteAnimation : MonoBehaviour
             if (++mIndex >= frames.Count)
             {
                 mIndex = 0;
-                mActive = loop;
+                mActive = false;
             }
-            if (mActive && frames.Count > 0)
+            if (mActive)
                 GetComponent<UISprite>().spriteName = frames[mIndex];
         }
     }
@@ -64,10 +58,7 @@ public class UISpriteAnimation : MonoBehaviour
         if (sprite == null || sprite.atlas == null)
             return frames;
         foreach (UISpriteData data in sprite.atlas.spriteList)
-        {
-            if (data.name.StartsWith(namePrefix))
-                frames.Add(data.name);
-        }
+            frames.Add(data.name);
         frames.Sort(System.StringComparer.Ordinal);
         return frames;
     }

@@ -150,20 +150,15 @@ namespace UnityEngine
         }
     }
 
+    // Nothing is animated here: triggers are taken and dropped.
     public class Animator : Behaviour
     {
-        // The triggers set and not yet reset.
-        internal readonly List<string> m_triggers = new List<string>();
-
         public void SetTrigger(string name)
         {
-            if (!m_triggers.Contains(name))
-                m_triggers.Add(name);
         }
 
         public void ResetTrigger(string name)
         {
-            m_triggers.Remove(name);
         }
     }
 
@@ -233,70 +228,54 @@ namespace UnityEngine
         public Mesh mesh { get; set; }
     }
 
+    // Nothing is drawn here: a mesh takes its data and keeps none.
     public sealed class Mesh : Object
     {
-        internal readonly List<Vector3> m_vertices = new List<Vector3>();
-        internal readonly List<Color> m_colors = new List<Color>();
-        internal readonly Dictionary<int, List<Vector2>> m_uvs = new Dictionary<int, List<Vector2>>();
-        internal int[] m_triangles = new int[0];
-
         public Mesh()
         {
         }
 
         public int[] triangles
         {
-            set { m_triangles = (int[])value.Clone(); }
+            set { }
         }
 
         public void SetVertices(List<Vector3> inVertices)
         {
-            m_vertices.Clear();
-            m_vertices.AddRange(inVertices);
         }
 
         public void SetColors(List<Color> inColors)
         {
-            m_colors.Clear();
-            m_colors.AddRange(inColors);
         }
 
         public void SetUVs(int channel, List<Vector2> uvs)
         {
-            m_uvs[channel] = new List<Vector2>(uvs);
         }
     }
 
+    // Nothing is drawn here: a material takes its shader values and keeps none.
     public sealed class Material : Object
     {
-        internal readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
-        internal readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
-        internal readonly Dictionary<string, Vector4> m_vectors = new Dictionary<string, Vector4>();
-
         public void SetColor(string name, Color value)
         {
-            m_colors[name] = value;
         }
 
         public void SetFloat(string name, float value)
         {
-            m_floats[name] = value;
         }
 
         public void SetVector(string name, Vector4 value)
         {
-            m_vectors[name] = value;
         }
     }
 
     public sealed class ParticleSystem : Component
     {
-        internal bool m_isPlaying;
         internal bool m_emissionEnabled = true;
 
+        // Nothing is drawn here: there is nothing to play.
         public void Play()
         {
-            m_isPlaying = true;
         }
 
         public EmissionModule emission

@@ -27,9 +27,7 @@ namespace UnityEngine
         private static readonly List<InvokeTimer> s_invokes = new List<InvokeTimer>();
         private static readonly List<Object> s_destroyQueue = new List<Object>();
         private static readonly Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
-        private static readonly HashSet<KeyCode> s_nextKeysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_nextKeysUp = new HashSet<KeyCode>();
-        private static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         private static readonly HashSet<KeyCode> s_keysUp = new HashSet<KeyCode>();
         private static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> s_methods = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
         private static int s_frame;
@@ -43,16 +41,14 @@ namespace UnityEngine
         /// <summary>
         /// One frame: Time advances; pending Start calls; Update; Animation components; Invoke
         /// timers that are due; coroutines whose wait is over; LateUpdate; OnGUI; coroutines waiting
-        /// for the end of the frame; deferred destroys. Keys set with SetKeyDown/SetKeyUp read as
-        /// pressed during it.
+        /// for the end of the frame; deferred destroys. Keys set with SetKeyUp read as released
+        /// during it.
         /// </summary>
         public static void RunFrame(float deltaTime = 1f / 60f)
         {
             s_frame++;
             Time.Advance(deltaTime);
-            s_keysDown.UnionWith(s_nextKeysDown);
             s_keysUp.UnionWith(s_nextKeysUp);
-            s_nextKeysDown.Clear();
             s_nextKeysUp.Clear();
 
             foreach (MonoBehaviour behaviour in s_pendingStart.ToArray())
@@ -125,7 +121,6 @@ namespace UnityEngine
             }
 
             ProcessDestroyQueue();
-            s_keysDown.Clear();
             s_keysUp.Clear();
         }
 
@@ -193,12 +188,6 @@ namespace UnityEngine
             Compact();
         }
 
-        /// <summary>Input.GetKeyDown(key) is true during the next frame.</summary>
-        public static void SetKeyDown(KeyCode key)
-        {
-            s_nextKeysDown.Add(key);
-        }
-
         /// <summary>Input.GetKeyUp(key) is true during the next frame.</summary>
         public static void SetKeyUp(KeyCode key)
         {
@@ -225,9 +214,7 @@ namespace UnityEngine
             s_invokes.Clear();
             s_destroyQueue.Clear();
             s_resources.Clear();
-            s_nextKeysDown.Clear();
             s_nextKeysUp.Clear();
-            s_keysDown.Clear();
             s_keysUp.Clear();
             s_frame = 0;
             Time.Reset();
@@ -275,16 +262,6 @@ namespace UnityEngine
                     found.Add(asset);
             }
             return found.ToArray();
-        }
-
-        internal static bool IsKeyDown(KeyCode key)
-        {
-            return s_keysDown.Contains(key);
-        }
-
-        internal static bool IsKeyDown(string name)
-        {
-            return s_keysDown.Any(k => string.Equals(k.ToString(), name, StringComparison.OrdinalIgnoreCase));
         }
 
         internal static bool IsKeyUp(KeyCode key)

@@ -215,16 +215,17 @@ namespace UnityEngine
         }
     }
 
+    // The host delivers key releases only (EngineLoop.SetKeyUp): no key is ever down.
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key)
         {
-            return EngineLoop.IsKeyDown(key);
+            return false;
         }
 
         public static bool GetKeyDown(string name)
         {
-            return EngineLoop.IsKeyDown(name);
+            return false;
         }
 
         public static bool GetKeyUp(KeyCode key)
@@ -303,31 +304,9 @@ namespace UnityEngine
             Set(key, "int", value.ToString(CultureInfo.InvariantCulture));
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            string value = Get(key, "int");
-            return value == null ? defaultValue : int.Parse(value, CultureInfo.InvariantCulture);
-        }
-
         public static void SetFloat(string key, float value)
         {
             Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture));
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            string value = Get(key, "float");
-            return value == null ? defaultValue : float.Parse(value, CultureInfo.InvariantCulture);
         }
 
         public static void SetString(string key, string value)
@@ -350,22 +329,6 @@ namespace UnityEngine
             lock (s_lock)
             {
                 return Entries().ContainsKey(key);
-            }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (s_lock)
-            {
-                Entries().Remove(key);
-            }
-        }
-
-        public static void DeleteAll()
-        {
-            lock (s_lock)
-            {
-                Entries().Clear();
             }
         }
 

@@ -11,9 +11,6 @@ public class iTweenEvent : MonoBehaviour
     // The tween's name, set by whoever builds the object (a prefab in the engine).
     public string tweenName = "";
 
-    /// <summary>Not iTween API: how many times Play was called.</summary>
-    public int playCount;
-
     private readonly Dictionary<string, object> mValues = new Dictionary<string, object>();
     private bool mPlaying;
     private float mElapsed;
@@ -36,7 +33,6 @@ public class iTweenEvent : MonoBehaviour
 
     public void Play()
     {
-        playCount++;
         mPlaying = true;
         mElapsed = 0f;
         Debug.Log("iTweenEvent.Play: " + name + " " + tweenName);

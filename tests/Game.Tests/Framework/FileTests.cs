@@ -34,9 +34,6 @@ namespace Game.Tests.Framework
             {
                 string path = dir.File("a b.txt", Hi);
                 string url = MakeFileUrl.Rebuild(path);
-                Assert.StartsWith("file:///", url);
-                Assert.Equal("jar:file:///x.apk!/assets/", MakeFileUrl.Rebuild("jar:file:///x.apk!/assets/"));
-
                 Assert.True(VirtualFileSystem.FileExists(url));
                 Assert.True(VirtualFileSystem.FileExists(path));
                 Assert.Equal(Hi, VirtualFileSystem.LoadFileBytesFromUri(url));

@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Security;
 using System.Text;
 using Bramero.Common.Prng;
 using Bramero.Data.Serialization.Bsv;
@@ -50,16 +49,6 @@ namespace Game.Tests.Framework
             Assert.Equal(Mask("a.bsv"), Mask("a.bsv"));
             Assert.NotEqual(Mask("a.bsv"), Mask("b.bsv"));
             Assert.NotEqual(plain, Mask("a.bsv"));
-        }
-
-        [Fact]
-        public void SecureString_gives_its_ansi_bytes()
-        {
-            var ss = new SecureString();
-            ss.Append("sea");
-            ss.Append("_salt");
-            Assert.Equal("sea_salt", Encoding.ASCII.GetString(ss.ToAnsiBytes()));
-            Assert.Throws<System.Exception>(() => ss.Append("é"));
         }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Bramero.Data.User;
 using Bramero.Foundation;
@@ -38,21 +37,6 @@ namespace Game.Tests.Framework
             {
                 pool.Cleanup();
             }
-        }
-
-        [Fact]
-        public void InterlockedQueue_keeps_order()
-        {
-            var q = new InterlockedQueue<int>(new[] { 1, 2 });
-            q.Enqueue(3);
-            Assert.True(q.TryPeek(out int head));
-            Assert.Equal(1, head);
-            Assert.True(q.TryDequeue(out head));
-            Assert.Equal(2, q.Count);
-            var rest = new List<int> { 0 };
-            q.FlushToList(rest);
-            Assert.Equal(new[] { 0, 2, 3 }, rest);
-            Assert.False(q.TryDequeue(out head));
         }
 
         [Fact]

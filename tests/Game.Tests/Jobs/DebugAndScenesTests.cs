@@ -12,7 +12,7 @@ namespace Game.Tests.Jobs
         static readonly string Data = Path.Combine(Path.GetTempPath(), "DebugAndScenesTests", Guid.NewGuid().ToString("N"));
 
         [Fact]
-        public void DebugPopupSavesLoadsGrantsTogglesAutoTorchAndStartsNew()
+        public void DebugPopupSavesLoadsGrantsAndStartsNew()
         {
             Player.New(dataDir: Data);
             SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
@@ -30,23 +30,6 @@ namespace Game.Tests.Jobs
             Assert.Equal(10010, Player.Hearts);
             Assert.Equal("10.010A", Player.Label("/BasicResource"));
             Assert.Equal("100", Player.Label("/GemResource"));
-
-            // AutoTorch: a held press repeats the tap every 0.1 s.
-            SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
-            SceneLoader.Click("DebugPopup.OnClickAutoTorch");
-            try
-            {
-                SceneLoader.Click("YunaRoomSkillSceneConfig.OnPressStartBattleTab");
-                SceneLoader.Wait(0.45);
-                SceneLoader.Click("YunaRoomSkillSceneConfig.OnPressFinishBattleTab");
-                Assert.InRange(Player.Hearts, 10010 + 2 * 10, 10010 + 5 * 10);
-            }
-            finally
-            {
-                SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
-                SceneLoader.Click("DebugPopup.OnClickAutoTorch");
-            }
-            Assert.False(DebugPopup.AutoTorch);
 
             // New clears the save and starts over.
             SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");

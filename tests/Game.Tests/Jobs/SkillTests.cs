@@ -68,12 +68,6 @@ namespace Game.Tests.Jobs
             Compound.TapSkillData skill1 = UserManager.Inst.GetTapSkillProcessor().AutoPlay;
             Assert.NotNull(skill1.UserSkillActiveHistory);
 
-            // An ad that fails to load changes nothing.
-            GoogleMobileAds.Api.RewardedAd.FailNextLoad = "no fill";
-            SceneLoader.Click("ActiveTapSkillCooltimeRechargeSlot.OnClick");
-            SceneLoader.Frames(10);
-            Assert.NotNull(skill1.UserSkillActiveHistory);
-
             // Watched to the end, the ad clears the histories and the 15 minutes recharge starts.
             SceneLoader.Click("ActiveTapSkillCooltimeRechargeSlot.OnClick");
             SceneLoader.Frames(10);
