@@ -375,9 +375,12 @@ public static class SceneLoader
             e.tweenName = tween;
             e.Values["position"] = Vector3.zero;
             e.Values["time"] = 0.5f;
+            if (tween == "ReturnOrigin")
+            {
+                e.Values["oncomplete"] = "InActiveTweenObject";
+                e.Values["oncompletetarget"] = go.transform.parent.gameObject;
+            }
         }
-        iTweenEvent.GetEvent(go, "ReturnOrigin").Values["oncomplete"] = "InActiveTweenObject";
-        iTweenEvent.GetEvent(go, "ReturnOrigin").Values["oncompletetarget"] = go.transform.parent.gameObject;
     }
 
     static GameObject Child(Transform parent, string name)

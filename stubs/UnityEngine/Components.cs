@@ -269,34 +269,23 @@ namespace UnityEngine
         }
     }
 
+    // Nothing is drawn here: there is nothing to play or emit.
     public sealed class ParticleSystem : Component
     {
-        internal bool m_emissionEnabled = true;
-
-        // Nothing is drawn here: there is nothing to play.
         public void Play()
         {
         }
 
         public EmissionModule emission
         {
-            get { return new EmissionModule(this); }
+            get { return new EmissionModule(); }
         }
 
-        // A view onto its system: setting a property on a copy changes the system.
         public struct EmissionModule
         {
-            private readonly ParticleSystem m_system;
-
-            internal EmissionModule(ParticleSystem system)
-            {
-                m_system = system;
-            }
-
             public bool enabled
             {
-                get { return m_system.m_emissionEnabled; }
-                set { m_system.m_emissionEnabled = value; }
+                set { }
             }
         }
     }
