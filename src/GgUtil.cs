@@ -213,10 +213,9 @@ public static class GgUtil
         if (0 == dic.Count)
             return defaultVal;
 
-        System.Random pRandom = new System.Random();
         var keys = dic.Keys.ToList();
 
-        return keys[pRandom.Next(0, dic.Count)];
+        return keys[Random.Range(0, dic.Count)];
     }
 
     public static void TestRandomTrue()
@@ -268,7 +267,7 @@ public static class GgUtil
 
         float r = Random.Range(0f, sum);
 
-        int i = subsums.FindIndex(f => r < f);
+        int i = subsums.FindIndex(f => r < f || f == sum);
 
         return values[i];
     }
@@ -562,32 +561,41 @@ public static class GgUtil
             pCallBack(oFileInfo);
     }
 
-    public static string Encrypt(string toEncrypt, string key = "12345678901234567890123456789012")
+    public static string Encrypt(string toEncrypt, string key)
     {
         byte[] keyArray = UTF8Encoding.UTF8.GetBytes(key);
         byte[] toEncryptArray = UTF8Encoding.UTF8.GetBytes(toEncrypt);
 
         var rDel = new RijndaelManaged();
         rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
+        rDel.Mode = CipherMode.CBC;
         rDel.Padding = PaddingMode.PKCS7;
 
-        byte[] resultArray = rDel.CreateEncryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        rDel.GenerateIV();
+
+        byte[] resultArray = rDel.IV.Concat(rDel.CreateEncryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length)).ToArray();
+        resultArray = resultArray.Concat(new HMACSHA256(keyArray).ComputeHash(resultArray)).ToArray();
 
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
 
-    public static string Decrypt(string toDecrypt, string key = "12345678901234567890123456789012")
+    public static string Decrypt(string toDecrypt, string key)
     {
         byte[] keyArray = UTF8Encoding.UTF8.GetBytes(key);
         byte[] toEncryptArray = Convert.FromBase64String(toDecrypt);
 
         var rDel = new RijndaelManaged();
         rDel.Key = keyArray;
-        rDel.Mode = CipherMode.ECB;
+        rDel.Mode = CipherMode.CBC;
         rDel.Padding = PaddingMode.PKCS7;
 
-        byte[] resultArray = rDel.CreateDecryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
+        int iMacStart = toEncryptArray.Length - 32;
+        if (iMacStart < 16 || !CryptographicOperations.FixedTimeEquals(new HMACSHA256(keyArray).ComputeHash(toEncryptArray, 0, iMacStart), new ReadOnlySpan<byte>(toEncryptArray, iMacStart, 32)))
+            throw new CryptographicException("The message was changed or the key is wrong.");
+
+        rDel.IV = toEncryptArray.Take(16).ToArray();
+
+        byte[] resultArray = rDel.CreateDecryptor().TransformFinalBlock(toEncryptArray, 16, iMacStart - 16);
 
         return UTF8Encoding.UTF8.GetString(resultArray);
     }
@@ -654,7 +662,7 @@ public static class GgUtil
         _sprite.spriteName = _name;
     }
 
-    public static void ClearDelegateSubscribers(System.Delegate eventDelegate)
+    public static void ClearDelegateSubscribers<T>(ref T eventDelegate) where T : System.Delegate
     {
         if (0 < eventDelegate.GetInvocationList().Length)
         {
@@ -662,7 +670,7 @@ public static class GgUtil
 
             foreach (var sub in eventDelegate.GetInvocationList())
             {
-                Delegate.Remove(eventDelegate, sub);
+                eventDelegate = (T)Delegate.Remove(eventDelegate, sub);
             }
         }
     }
