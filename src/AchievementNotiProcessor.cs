@@ -54,14 +54,15 @@ public class AchievementNotiProcessor
     }
 
     /// <summary>
-    /// Re-reads the current achievement, since it may have advanced, but keeps the cached
-    /// CurrentAchievement from Initialize.
+    /// Re-reads the current achievement, since it may have advanced, and caches it with its
+    /// condition.
     /// </summary>
     public void ApplyCondition(UserManager userManager)
     {
         foreach(AchievementNotiCash n in notiCachList)
         {
             Table.Achievement achievement = n.AchievementData.GetCurrentAchievement();
+            n.CurrentAchievement = achievement;
             n.CurrentCondition = userManager.GetCondition(achievement.Condition.ConditionType, achievement.Condition.Key);
         }
     }

@@ -179,6 +179,21 @@ namespace Game.Tests.Jobs
         }
 
         [Fact]
+        public void TheBadgeFollowsTheNextStageAfterAClaim()
+        {
+            // 10^79 hearts: the first three steps of the hearts chain are met; the first is claimed.
+            NewPlayer(26, 0);
+            UserManager user = UserManager.Inst;
+            user.GetRewardAchievement(user.GetAchievementDataList()[1]);
+            AchievementNotiProcessor noti = new AchievementNotiProcessor();
+            noti.Initialize(user);
+
+            user.GetRewardAchievement(user.GetAchievementDataList()[1]);
+            noti.ApplyCondition(user);
+            Assert.True(noti.GetNotiState());
+        }
+
+        [Fact]
         public void NoticesKeepToTheFrameAndExpireOnTimeOrOnTheirCondition()
         {
             Player.New();
