@@ -66,7 +66,8 @@ public sealed class CoroutineTaskManager : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		Singleton = null;
+		if (this == Singleton)
+			Singleton = null;
 	}
 
 	private void OnDisable()

@@ -80,5 +80,23 @@ namespace Game.Tests.Framework
             timer.Update();
             Assert.Equal(0, timer.RemainTime);
         }
+
+        [Fact]
+        public void CoroutineTaskManager_keeps_its_host_when_another_instance_is_destroyed()
+        {
+            var host = new GameObject("tasks").AddComponent<CoroutineTaskManager>();
+            var other = new GameObject("tasks2").AddComponent<CoroutineTaskManager>();
+            try
+            {
+                UnityEngine.Object.Destroy(other.gameObject);
+                EngineLoop.RunFrame();
+                Assert.NotNull(CoroutineTaskManager.AddTask(new[] { 0 }.GetEnumerator()));
+            }
+            finally
+            {
+                UnityEngine.Object.Destroy(host.gameObject);
+                EngineLoop.RunFrame();
+            }
+        }
     }
 }
