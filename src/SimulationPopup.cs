@@ -108,16 +108,19 @@ public class SimulationPopup : Popup
         userManager.Init(userField);
         List<string> logList = new List<string>();
 
-        // When parsing fails, TryParse writes zero over the default, so an unreadable field yields
-        // 0 rather than the shown default.
-        int tapCountPerSec = 5;
-        int.TryParse(this.tapCountPerSec.value, out tapCountPerSec);
+        // When parsing fails, TryParse writes zero, so an unreadable field is set back to the
+        // shown default.
+        int tapCountPerSec;
+        if (!int.TryParse(this.tapCountPerSec.value, out tapCountPerSec))
+            tapCountPerSec = 5;
 
-        int tapGeneratorLevel = 100;
-        int.TryParse(this.tapGeneratorLevel.value, out tapGeneratorLevel);
+        int tapGeneratorLevel;
+        if (!int.TryParse(this.tapGeneratorLevel.value, out tapGeneratorLevel))
+            tapGeneratorLevel = 100;
 
-        int limitHour = 100;
-        int.TryParse(this.limitHour.value, out limitHour);
+        int limitHour;
+        if (!int.TryParse(this.limitHour.value, out limitHour))
+            limitHour = 100;
 
         TapSkillProcessor tapProcessor = userManager.GetTapSkillProcessor();
 
@@ -162,9 +165,9 @@ public class SimulationPopup : Popup
             var heart = userManager.GetHeartResource().Amount;
 
             BigInteger needBigInt;
-            // A costume is taken only when strictly cheaper than the cheapest generator; on a tie
-            // the generator wins.
-            if (cmin.UpgradeCostCashed < min.UpgradeCostCashed)
+            // A costume is taken only when its requirements are met and strictly cheaper than the
+            // cheapest generator; on a tie the generator wins.
+            if (cmin.CheckRequireComplete && cmin.UpgradeCostCashed < min.UpgradeCostCashed)
             {
                 needBigInt = BigInteger.Subtract(cmin.UpgradeCostCashed, heart);
                 if (needBigInt <= 0)
@@ -217,6 +220,10 @@ public class SimulationPopup : Popup
                 }
 
                 BigInteger income = BigInteger.Add(tapIncome, passiveIncome);
+                if (income.IsZero)
+                {
+                    break;
+                }
 
                 // Seconds are rounded up: needing 1,050 at 100 per second gives 10 rem 50, so 11
                 // seconds.

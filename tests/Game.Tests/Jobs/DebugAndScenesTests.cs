@@ -45,9 +45,13 @@ namespace Game.Tests.Jobs
             Player.PastIntro(Data);
             SceneLoader.Click("YunaRoomSkillSceneConfig.OnClickDebugPopup");
             SceneLoader.Click("DebugPopup.OnClickSimulator");
-            SceneLoader.TypeText("tapCountPerSec", "5");
+            // No taps a second and no room item: nothing pays, so the run ends at once.
+            SceneLoader.TypeText("tapCountPerSec", "0");
             SceneLoader.TypeText("tapGeneratorLevel", "10");
             SceneLoader.TypeText("limitHour", "1");
+            SceneLoader.Click("SimulationPopup.OnClickSimulate");
+            Assert.Equal("[00:00:00] 소녀 레벨 1 => 1", Player.Label("SimulationPopup(Clone)/LevelLog"));
+            SceneLoader.TypeText("tapCountPerSec", "5");
             SceneLoader.Click("SimulationPopup.OnClickSimulate");
             Assert.EndsWith("소녀 레벨 1 => 10", Player.Label("SimulationPopup(Clone)/LevelLog"));
             Assert.EndsWith("Yuna 1=>2 (-100) h:100->0", Player.Label("/log/row1"));
