@@ -80,9 +80,9 @@ namespace DefineStruct
 
                 int remainder = 0;
 
-                while (depthCount >= 26)
+                while (depthCount > 26)
                 {
-                    depthCount = Math.DivRem(depthCount + 1, 26, out remainder);
+                    depthCount = Math.DivRem(depthCount - 1, 26, out remainder);
                     sb.Insert(0, postfix[remainder]);
                 }
 

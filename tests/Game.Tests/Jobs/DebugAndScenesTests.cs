@@ -76,6 +76,13 @@ namespace Game.Tests.Jobs
         }
 
         [Fact]
+        public void HeartsOfAThousandToThe26thShowTheZSuffix()
+        {
+            Player.New(heartClicks: 26, dataDir: Data);
+            Assert.Equal("10.263Z", Player.Label("/BasicResource"));
+        }
+
+        [Fact]
         public void OtherScenesTapTickUpgradeAndPayCoins()
         {
             // YunaRoomLogicSceneConfig, on the main scene's save with hearts from the debug popup.
