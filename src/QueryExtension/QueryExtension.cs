@@ -22,7 +22,7 @@ namespace QueryExtension
         /// </summary>
         public static bool Exists<T>(this IEnumerable<T> collection, T value) where T : class
         {
-            var enumerator = collection.GetEnumerator();
+            using var enumerator = collection.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 if (enumerator.Current == value)
