@@ -87,8 +87,8 @@ public class YunaRoomScene : MonoBehaviour
 	{
 		if (pressRefCount > 0)
 		{
-			// Any release ends every held press at once, so the count never goes below zero.
-			pressRefCount = 0;
+			// Each release ends one held press; the check keeps the count from going below zero.
+			pressRefCount--;
 		}
 	}
 }

@@ -103,6 +103,13 @@ namespace Game.Tests.Jobs
             string coins = Player.Label("/amountCoin");
             SceneLoader.Wait(0.2);
             Assert.Equal(coins, Player.Label("/amountCoin"));
+            // Two touches held, one lifted: the other keeps paying.
+            SceneLoader.Click("YunaRoomScene.OnPressStartBattleTab");
+            SceneLoader.Click("YunaRoomScene.OnPressStartBattleTab");
+            SceneLoader.Click("YunaRoomScene.OnPressFinishBattleTab");
+            coins = Player.Label("/amountCoin");
+            SceneLoader.Wait(0.25);
+            Assert.NotEqual(coins, Player.Label("/amountCoin"));
 
             // BattleScene: each tap shows the next thinking note; the third wraps and pays a coin.
             SceneLoader.Setup(Data);
