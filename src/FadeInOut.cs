@@ -79,8 +79,9 @@ public class FadeInOut : MonoBehaviour
         if (comp != null)
             comp.enabled = false;
 
-        var endGo = inst.gameObject;
-        inst = null;   // 흑백 이미지가 살아있는 한은 유지, 완전히 꺼졌을때 객체 지우고 리셋
+        var endGo = gameObject;
+        if (inst == this)
+            inst = null;   // 흑백 이미지가 살아있는 한은 유지, 완전히 꺼졌을때 객체 지우고 리셋
         yield return new WaitForSeconds(2.5f);
         Destroy(endGo);
     }

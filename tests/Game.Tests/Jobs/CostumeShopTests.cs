@@ -86,6 +86,17 @@ namespace Game.Tests.Jobs
         }
 
         [Fact]
+        public void ASecondBuyDuringTheFadeLeavesNoOverlayBehind()
+        {
+            NewPlayer(6, 1);
+            SceneLoader.Click("CostumeSlot.OnClickBuy");
+            SceneLoader.Click("CostumeSlot.OnClickBuy");
+            SceneLoader.Frames(240);
+            Assert.Equal(2, UserManager.Inst.GetCostumeCount());
+            Assert.False(Player.Shown("FadeInOut(Clone)"));
+        }
+
+        [Fact]
         public void TheInventoryShowsCountsAndEquipsAnOwnedCostume()
         {
             NewPlayer(2, 2);
