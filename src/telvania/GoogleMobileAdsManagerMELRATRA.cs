@@ -177,6 +177,15 @@ namespace telvania
         {
             MonoBehaviour.print("HandleRewardedAdClosed event received");
             
+            // Closed before the reward was earned: the request ends as an error.
+            if (null != m_onError_RewardedAd)
+            {
+                m_onError_RewardedAd("Closed before the reward was earned");
+
+                m_onSuccess_RewardedAd = null;
+                m_onError_RewardedAd = null;
+            }
+
             m_bRunning_RewardedAd = false;
 
             m_cRewardedAd = null;
