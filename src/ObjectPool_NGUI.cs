@@ -126,10 +126,12 @@ public sealed class ObjectPool_NGUI : MonoBehaviour
 				}
 			}
             
-            // The pool is empty, so a fresh clone is made and placed under the pool object,
-            // whatever parent was passed.
+            // The pool is empty, so a fresh clone is made and placed as a reused one is: under the
+            // chosen parent, at a local position and rotation.
             clone = Object.Instantiate(prefab, position, rotation);
-			clone.transform.parent = instance.transform;
+			clone.transform.parent = null != parent ? parent : instance.transform;
+			clone.transform.localPosition = position;
+			clone.transform.localRotation = rotation;
  
 			instance.prefabLookup.Add(clone, prefab);
 			return clone;
