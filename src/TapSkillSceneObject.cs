@@ -77,8 +77,8 @@ public class TapResourceGeneratorSlotView
     /// </summary>
     public void ApplyGeneratorSlotData(TapResourceGeneratorSlotData data)
     {
-        // The generator is dereferenced here, before the null check further down, so this line is
-        // reached with ResourceGenerator set.
+        // The table's generator is always set; only the user's generator, checked further down,
+        // is missing until the user owns it.
         Icon.spriteName = data.TapSkillProcessor.ResourceGenerator.IconSpriteName;
         Name.text = data.TapSkillProcessor.ResourceGenerator.Name;
 
@@ -88,7 +88,7 @@ public class TapResourceGeneratorSlotView
             l.text = incomeDeltaString;
         });
 
-        if (data.TapSkillProcessor.ResourceGenerator == null)
+        if (data.TapSkillProcessor.UserResourceGenerator == null)
         {
             Level.text = String.Empty;
             Desc.text = string.Empty;
