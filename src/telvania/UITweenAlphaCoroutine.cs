@@ -15,7 +15,7 @@ namespace telvania
         private float m_fCurrent = 0.0f;
         private float m_fComputeTimes = 1.0f;
 
-        void Start()
+        void Awake()
         {
             if (null == m_cWidget)
             {
