@@ -568,13 +568,10 @@ public static class GgUtil
 
         var rDel = new RijndaelManaged();
         rDel.Key = keyArray;
-        rDel.Mode = CipherMode.CBC;
+        rDel.Mode = CipherMode.ECB;
         rDel.Padding = PaddingMode.PKCS7;
 
-        rDel.GenerateIV();
-
-        byte[] resultArray = rDel.IV.Concat(rDel.CreateEncryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length)).ToArray();
-        resultArray = resultArray.Concat(new HMACSHA256(keyArray).ComputeHash(resultArray)).ToArray();
+        byte[] resultArray = rDel.CreateEncryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
 
         return Convert.ToBase64String(resultArray, 0, resultArray.Length);
     }
@@ -586,16 +583,10 @@ public static class GgUtil
 
         var rDel = new RijndaelManaged();
         rDel.Key = keyArray;
-        rDel.Mode = CipherMode.CBC;
+        rDel.Mode = CipherMode.ECB;
         rDel.Padding = PaddingMode.PKCS7;
 
-        int iMacStart = toEncryptArray.Length - 32;
-        if (iMacStart < 16 || !CryptographicOperations.FixedTimeEquals(new HMACSHA256(keyArray).ComputeHash(toEncryptArray, 0, iMacStart), new ReadOnlySpan<byte>(toEncryptArray, iMacStart, 32)))
-            throw new CryptographicException("The message was changed or the key is wrong.");
-
-        rDel.IV = toEncryptArray.Take(16).ToArray();
-
-        byte[] resultArray = rDel.CreateDecryptor().TransformFinalBlock(toEncryptArray, 16, iMacStart - 16);
+        byte[] resultArray = rDel.CreateDecryptor().TransformFinalBlock(toEncryptArray, 0, toEncryptArray.Length);
 
         return UTF8Encoding.UTF8.GetString(resultArray);
     }

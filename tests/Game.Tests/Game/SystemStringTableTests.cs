@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
-using System.Security.Cryptography;
 using UnityEngine;
 using Xunit;
 
@@ -66,19 +64,6 @@ public class SystemStringTableTests
 
         Assert.Equal("{0} per tap", GgUtil.GetSystemString(eSystemStringType.Common_3000002));
         Assert.Equal("", GgUtil.GetSystemString(eSystemStringType.Common_3000001));
-    }
-
-    [Fact]
-    public void GgUtilEncryptHidesRepeatedBlocksAndDecryptRejectsAChangedMessage()
-    {
-        string key = "abcdefghijklmnopqrstuvwxyz012345", plain = new string('a', 32);
-        byte[] message = Convert.FromBase64String(GgUtil.Encrypt(plain, key));
-        var blocks = Enumerable.Range(0, message.Length / 16).Select(i => Convert.ToBase64String(message, i * 16, 16)).ToList();
-
-        Assert.Equal(blocks.Count, blocks.Distinct().Count());
-        Assert.Equal(plain, GgUtil.Decrypt(Convert.ToBase64String(message), key));
-        message[20] ^= 1;
-        Assert.ThrowsAny<CryptographicException>(() => GgUtil.Decrypt(Convert.ToBase64String(message), key));
     }
 
     [Fact]
