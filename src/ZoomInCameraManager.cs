@@ -24,6 +24,7 @@ public class ZoomInCameraManager : MonoBehaviour
     private iTweenEvent             m_tweenReturnOrigin             = null;
 
     private bool                    inProgress = false;
+    private bool                    m_bFadeIn = false;
 
     // Use this for initialization
     void Start()
@@ -70,6 +71,7 @@ public class ZoomInCameraManager : MonoBehaviour
         // Coroutines started by name can only be stopped by name. Stopping first leaves at most
         // one fade-in running.
         StopCoroutine("DoFadeInCamera");
+        if (m_bFadeIn) inProgress = false;
         StartCoroutine("DoFadeInCamera");
     }
 
@@ -97,6 +99,7 @@ public class ZoomInCameraManager : MonoBehaviour
         // A fade requested while another is running returns at once.
         if (inProgress) yield break;
         inProgress                  = true;
+        m_bFadeIn                   = true;
 
         ActivateTweenObject(true);
 
@@ -109,6 +112,7 @@ public class ZoomInCameraManager : MonoBehaviour
     {
         if (inProgress) yield break;
         inProgress                  = true;
+        m_bFadeIn                   = false;
 
         ActivateTweenObject(true);
 
@@ -189,6 +193,7 @@ public class ZoomInCameraManager : MonoBehaviour
     public void InActiveTweenObject()
     {
         StopCoroutine("DoFadeOutCamera");
+        if (!m_bFadeIn) inProgress = false;
         StartCoroutine("DoFadeOutCamera");
     }
 }

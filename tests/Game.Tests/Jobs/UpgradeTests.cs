@@ -91,6 +91,20 @@ namespace Game.Tests.Jobs
         }
 
         [Fact]
+        public void TwoRoomItemsBoughtAtOnceStillWipeBack()
+        {
+            // The second item's wipe restarts the first's fade-in; the wipe back still runs and
+            // hides the tween object.
+            NewPlayer(heartClicks: 4);
+            Click("TapResourceGeneratorSlot.OnClickUpgrade_10", 3);
+            Click("GeneratorSlot.OnClickUpgrade");
+            Click("GeneratorSlot.OnClickUpgrade", 1, 1);
+            SceneLoader.Frames(300);
+            Assert.True(Player.Shown(Main + "/roomUpgrade/prop3/m_spriteProp"));
+            Assert.False(Player.Shown("ZoomInCameraManager/m_goTweenObject"));
+        }
+
+        [Fact]
         public void AnUnaffordableUpgradeIsDisabledAndBuysNothing()
         {
             // 10 hearts do not cover room item 1 (1.600A).
