@@ -75,6 +75,8 @@ public static class SceneLoader
         { "TapResourceGeneratorSlotView.UpgradeCost", 1 }, { "TapResourceGeneratorSlotView.UpgradeCost_10", 1 }, { "TapResourceGeneratorSlotView.UpgradeCost_100", 1 },
         // A costume slot's price, a label on its buy button.
         { "CostumeSlotView.UpgradeCost", 1 },
+        // A passive skill slot's price, a label on its purchase button.
+        { "PassiveTapSkillSlotView.PurchaseCost", 1 },
     };
 
     /// <summary>Fields that hold a prefab rather than an object of the scene.</summary>

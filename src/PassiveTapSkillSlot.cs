@@ -49,7 +49,7 @@ public class PassiveTapSkillSlot : SceneUnitySlot<PassiveTapSkillSlotData, Passi
 
     public void OnClickPurchase()
     {
-        if (data.OnClickPurchase != null && upgrade.enabledFlag)
+        if (data.OnClickPurchase != null && purchase.enabledFlag)
         {
             data.OnClickPurchase(this, data);
         }

@@ -46,6 +46,7 @@ public class PassiveTapSkillSlotView
         Level.text = (data.TapSkillData.UserSkill == null) ? GgUtil.GetSystemString(eSystemStringType.Common_3000017) : string.Format("Lv.{0:00}", data.TapSkillData.UserSkill.Level);
 
         var costString = data.TapSkillData.GetUpgradeCost().ToUIString();
+        PurchaseCost.ForEach(l => l.text = costString);
         UpgradeCost.ForEach(l => l.text = costString);
     }
 

@@ -92,6 +92,7 @@ namespace Game.Tests.Jobs
 
             // Skill 4, bought for 500 gems then upgraded for 500 more, taps by itself every 2 s.
             BigInteger tap = um.GetTabIncome();
+            Assert.Equal("500", Player.Label("passiveTapSkillSlotList_1/PurchaseCost_1"));
             SceneLoader.Click("PassiveTapSkillSlot.OnClickPurchase", 0);
             Assert.Equal(1500, um.GetGemResource().Amount);
             Assert.Contains(SceneLoader.OnScreen(), p => p.Key == "popup GetSkillPopup");
