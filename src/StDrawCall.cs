@@ -25,7 +25,7 @@ public class StDrawCall : MonoBehaviour {
     }
 
     /// <summary>
-    /// Keeps the given list itself; StMesh re-sorts only when the count changes.
+    /// Keeps the given list itself; StMesh re-sorts only when the count or the quads change.
     /// </summary>
     public void UpdateQuads(List<StQuad> quads) {
         this.quads = quads;

@@ -50,6 +50,8 @@ public class StMesh : MonoBehaviour {
         if (mesh == null) {
             mesh = new Mesh();
         }
+        // Cleared first, so a smaller vertex set never meets the old triangles.
+        mesh.Clear();
         mesh.SetVertices(vertices);
         mesh.SetUVs(0, uvs);
         mesh.SetColors(colors);
@@ -64,9 +66,9 @@ public class StMesh : MonoBehaviour {
     }
 
     public void UpdateBuffers(List<StQuad> quads) {
-        // The sorted copy is rebuilt only when the quad count changes; changing RenderOrder alone
-        // does not re-sort.
-        if (sorted == null || quads.Count != sorted.Count) {
+        // The sorted copy is rebuilt only when the quad count or the quads change; changing
+        // RenderOrder alone does not re-sort.
+        if (sorted == null || quads.Count != sorted.Count || !sorted.TrueForAll(quads.Contains)) {
             sorted = new List<StQuad>(quads);
             for (int i = 0; i < quads.Count; i++) {
                 sorted[i] = quads[i];

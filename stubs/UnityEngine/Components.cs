@@ -240,6 +240,10 @@ namespace UnityEngine
             set { }
         }
 
+        public void Clear()
+        {
+        }
+
         public void SetVertices(List<Vector3> inVertices)
         {
         }
