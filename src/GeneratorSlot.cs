@@ -31,7 +31,12 @@ public class GeneratorSlot : SceneUnityDynamicSlot<GeneratorSlotData, GeneratorS
 
 	private void OnEnable()
 	{
+        OnClickExpandButtonEvent += OnEventCollapsAllButton;
         Initialize();
+    }
+	private void OnDisable()
+	{
+        OnClickExpandButtonEvent -= OnEventCollapsAllButton;
     }
 	private void Initialize()
 	{
