@@ -53,7 +53,8 @@ public class ZoomCameraController_Othographic : MonoBehaviour
                 }
                 else
                 {
-                    // Stops without writing m_fEndSize; the camera keeps the last size set above.
+                    // Ends exactly on m_fEndSize.
+                    m_cCamera.orthographicSize = m_fEndSize;
                     m_bStart = false;
                 }
             }

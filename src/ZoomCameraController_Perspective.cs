@@ -51,6 +51,7 @@ public class ZoomCameraController_Perspective : MonoBehaviour
                 }
                 else
                 {
+                    m_cCamera.fieldOfView = m_fEndFOV;
                     m_bStart = false;
                 }
             }
