@@ -284,7 +284,7 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
 
     public void OnPressStartBattleTab()
     {
-        var now = DateTime.UtcNow;
+        var now = UserManager.Now;
         var nowSecond = UserManager.NowSecond;
         IncomeTab(nowSecond, true);
         touchEffectSpray.Spray(UICamera.lastHit.point);

@@ -91,6 +91,14 @@ namespace Game.Tests.Jobs
             BigInteger released = Player.Hearts;
             SceneLoader.Wait(0.15);
             Assert.Equal(released, Player.Hearts);
+
+            // With the device clock a minute ahead of the unbiased one, a hold still repeats.
+            UnbiasedTime.Instance.timeOffset = 60;
+            SceneLoader.Click(Main + ".OnPressStartBattleTab");
+            SceneLoader.Wait(0.5);
+            SceneLoader.Click(Main + ".OnPressFinishBattleTab");
+            UnbiasedTime.Instance.timeOffset = 0;
+            Assert.True(Player.Hearts - released >= 40);
             DebugPopup.AutoTorch = false;
         }
 
