@@ -146,19 +146,15 @@ namespace Game.Tests.Framework
             Assert.Null(BinSerializer.DeserializeList<Row>(new BufferStream(Bin(2, 9), 0, Bin(2, 9).Length)));
             Assert.Throws<Exception>(() => new BCCFile(bin, 0, bin.Length));
 
-            // One record: its keystream is fixed and starts with the schema bytes, which stay plain.
+            // One record: a fixed keystream masks what follows the plain schema, as for a list.
             var one = Schema(1);
             int head = one.Length;
             one.WriteU32(77);
             one.WriteBool(true);
             byte[] b = Bytes(one);
             var key = new PrngEncryptionProvider<XSP>(new XSP(), 11221122);
-            for (int i = 0; i < b.Length; i++)
-            {
-                byte k = key.NextByte();
-                if (i >= head)
-                    b[i] ^= k;
-            }
+            for (int i = head; i < b.Length; i++)
+                b[i] ^= key.NextByte();
             Assert.Equal(77, BinSerializer.Deserialize<Row>(new BufferStream(b, 0, b.Length)).Id);
         }
 

@@ -69,9 +69,9 @@ namespace Bramero.Data.Serialization.Bsv
             // This constant must match the one used when the data was masked.
             PrngEncryptionProvider<XSP> encryption = new PrngEncryptionProvider<XSP>(new XSP(), 11221122);
             var bytes = stream.Bytes;
-            var offset = stream.Offset;
+            var offset = stream.Pointer;
             var length = stream.Length;
-            int end = offset + length;
+            int end = stream.Offset + length;
             for (int i = offset; i < end; i++) {
                 bytes[i] ^= encryption.NextByte();
             }
