@@ -40,6 +40,28 @@ namespace Game.Tests.Framework
         }
 
         [Fact]
+        public void ThreadPool_keeps_running_tasks_after_one_throws()
+        {
+            var pool = ThreadPool.Instance;
+            pool.Initialize();
+            try
+            {
+                var tasks = Enumerable.Range(0, 3).Select(i => new ThreadPool.ConcurrentTask { Task = () => throw new InvalidOperationException() }).ToList();
+                tasks.ForEach(pool.AddTask);
+                Assert.True(System.Threading.Tasks.Task.Run(() => tasks.ForEach(t => t.Join())).Wait(10000));
+                bool ran = false;
+                var last = new ThreadPool.ConcurrentTask { Task = () => ran = true };
+                pool.AddTask(last);
+                Assert.True(System.Threading.Tasks.Task.Run(last.Join).Wait(10000));
+                Assert.True(ran);
+            }
+            finally
+            {
+                pool.Cleanup();
+            }
+        }
+
+        [Fact]
         public void TaskScheduler_calls_back_at_intervals_unless_paused_or_removed()
         {
             var scheduler = TaskScheduler.Instance;

@@ -91,6 +91,10 @@ namespace Bramero.Foundation.Threading
 							task.Task();
 							task.OnCompleted?.Invoke();
 						}
+						catch (Exception)
+						{
+							// A throwing task must not end the worker.
+						}
 						finally
 						{
 							task.Completed = true;
