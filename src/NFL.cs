@@ -34,6 +34,7 @@ public abstract class NFL
 	{
 		if (Instance != null)
 		{
+			Instance.OnUnmount();
 			Instance.RootPathList = null;
 			Instance = null;
 		}
@@ -151,7 +152,7 @@ public abstract class NFL
 		// types decides the result.
 		for (int i = 0, iEnd = Instance.RootPathList.Count; i < iEnd; i++)
 		{
-			if (path.IndexOf(Instance.RootPathList[i].RootPath) == 0)
+			if (Instance.RootPathList[i] != null && path.IndexOf(Instance.RootPathList[i].RootPath) == 0)
 				return i;
 		}
 
@@ -162,7 +163,7 @@ public abstract class NFL
 	{
 		for (int i = 0, iEnd = Instance.RootPathList.Count; i < iEnd; i++)
 		{
-			if (url.IndexOf(Instance.RootPathList[i].RootUrl) == 0)
+			if (Instance.RootPathList[i] != null && url.IndexOf(Instance.RootPathList[i].RootUrl) == 0)
 				return i;
 		}
 		return -1;
@@ -330,7 +331,7 @@ public abstract class NFL
 		{
 			this.RootType = rootType;
 			this.ResourceType = resourceType;
-			this.SubPath = subPath;
+			this.SubPath = middleText + subPath;
 		}
 	}
 

@@ -200,6 +200,7 @@ public class NFLU : NFL
 				if (null == Instance)
 				{
 					concurrentLoadCount--;
+					www.Dispose();
 					yield break;
 				}
 			}

@@ -80,10 +80,11 @@ namespace Game.Tests.Framework
                     Assert.Equal("cache", got);
 
                     NFL.Result result = null;
-                    NFL.LoadList(new[] { new NFL.List(cache, 0, "t/x.csv"), new NFL.List(cache, 0, "none") }, r => result = r);
+                    NFL.LoadList(new[] { new NFL.List(cache, 0, "t/x.csv"), new NFL.List(cache, 0, "none"), new NFL.List(cache, 0, "t/", "x.csv") }, r => result = r);
                     Assert.True(result.IsDone);
                     Assert.True(result[0].IsSucceed);
                     Assert.False(result[1].IsSucceed);
+                    Assert.True(result[2].IsSucceed);
                 }
                 finally
                 {
@@ -93,6 +94,33 @@ namespace Game.Tests.Framework
                 }
                 Assert.False(NFL.IsOpen);
             }
+        }
+
+        /// <summary>Root 0 is never set; root 1 is the empty root.</summary>
+        class Probe : NFL
+        {
+            public static int Unmounts;
+            protected override void OnMount() { Mount(2); SetRootPath(1, "", "file:///"); }
+            protected override void OnUnmount() { Unmounts++; }
+        }
+
+        [Fact]
+        public void NFL_skips_unset_roots_and_unmounts_on_close()
+        {
+            Probe.Unmounts = 0;
+            NFL.Open(typeof(Probe));
+            try
+            {
+                Assert.Equal(1, NFL.FindRootPathType("/a/b"));
+                Assert.Equal(1, NFL.FindRootUrlType("file:///a/b"));
+                NFL.Open(typeof(Probe));
+                Assert.Equal(1, Probe.Unmounts);
+            }
+            finally
+            {
+                NFL.Close();
+            }
+            Assert.Equal(2, Probe.Unmounts);
         }
 
         [Fact]
