@@ -91,10 +91,10 @@ namespace Game.Tests.Framework
             server.Dispose();
         }
 
-        void Send(string action, int protocol = 0)
+        void Send(string action, int protocol = 0, string name = "yuna")
         {
             var manager = processor.webRequestManager;
-            manager.SetRequestData(new WebRequestData(protocol) { Request = new LoginRequest { Name = "yuna" } });
+            manager.SetRequestData(new WebRequestData(protocol) { Request = new LoginRequest { Name = name } });
             var ctx = manager.PopPendingContext();
             manager.RegisterRequest(ctx);
             ctx.SetSceneCallback(r => sceneResult = r);
@@ -115,6 +115,16 @@ namespace Game.Tests.Framework
             Assert.Equal("yuna:7", processor.LoginResult);
             Assert.NotNull(sceneResult);
             Assert.Empty(reasons);
+
+            Send("Login", name: "유나");
+            Assert.Equal("application/json {\"Name\":\"유나\"}", bodies[1]);
+        }
+
+        [Fact]
+        public void Unparsable_reply_for_an_unknown_key_is_a_default_error()
+        {
+            processor.ResponseCallback(12345, null, "oops");
+            Assert.Equal(1, processor.DefaultErrors);
         }
 
         [Fact]

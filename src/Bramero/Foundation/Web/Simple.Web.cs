@@ -27,8 +27,8 @@ namespace Bramero.Foundation.Web
 
 		static IEnumerator SendRequestCo(string url, string method, string data, Dictionary<string, string> headers, Action<UnityWebRequest> resCallback)
 		{
-			// Non-ASCII characters become '?'. A null data throws here.
-			byte[] post_bytes = Encoding.ASCII.GetBytes(data);
+			// A null data throws here.
+			byte[] post_bytes = Encoding.UTF8.GetBytes(data);
 
 			var www = new UnityWebRequest(url);
 			www.timeout = kTimeoutSeconds;

@@ -87,7 +87,7 @@ namespace Bramero.Foundation.Web
 			// A null body raises the default error without a context, so no retry is offered.
 			if (responseBody == null)
 			{
-				CleanupRequest(requestCtx.RequestKey);
+				if (requestCtx != null) CleanupRequest(requestCtx.RequestKey);
 				OnDefaultError(null);
 				return null;
 			}
@@ -115,7 +115,7 @@ namespace Bramero.Foundation.Web
 			// Also reached when the body parses to null, such as the literal "null".
 			if (responseDic == null)
 			{
-				CleanupRequest(requestCtx.RequestKey);
+				if (requestCtx != null) CleanupRequest(requestCtx.RequestKey);
 				OnDefaultError(requestCtx);
 				return null;
 			}
