@@ -30,6 +30,15 @@ namespace Game.Tests.Framework
         }
 
         [Fact]
+        public void Equal_secure_uints_under_other_keys_share_a_hash()
+        {
+            SecureUInt32.DefaultKey = 1;
+            SecureUInt32 before = 5u;
+            SecureUInt32.DefaultKey = 2;
+            Assert.Contains((SecureUInt32)5u, new System.Collections.Generic.HashSet<SecureUInt32> { before });
+        }
+
+        [Fact]
         public void Keystream_masks_and_restores_and_depends_on_the_key()
         {
             byte[] plain = Encoding.UTF8.GetBytes("table,row,value\n1,2,3\n");

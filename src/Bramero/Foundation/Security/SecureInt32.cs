@@ -130,11 +130,11 @@ namespace Bramero.Foundation.Security
         }
         public override bool Equals(object obj)
         {
-            return ToRealInt() == ((SecureInt32)obj).ToRealInt();
+            return obj is SecureInt32 other && ToRealInt() == other.ToRealInt();
         }
         public override int GetHashCode()
         {
-            return value;
+            return ToRealInt();
         }
 
         public static bool operator >(SecureInt32 l, SecureInt32 r)

@@ -129,11 +129,11 @@ namespace Bramero.Foundation.Security
         }
         public override bool Equals(object obj)
         {
-            return ToRealInt() == ((SecureUInt32)obj).ToRealInt();
+            return obj is SecureUInt32 other && ToRealInt() == other.ToRealInt();
         }
         public override int GetHashCode()
         {
-            return (int)value;
+            return (int)ToRealInt();
         }
 
         public static bool operator >(SecureUInt32 l, SecureUInt32 r)
