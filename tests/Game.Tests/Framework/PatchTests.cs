@@ -163,6 +163,16 @@ namespace Game.Tests.Framework
         }
 
         [Fact]
+        public void Android_reads_a_local_file_given_as_a_uri()
+        {
+            Application.platform = RuntimePlatform.Android;
+            string url = Bramero.Foundation.FileSystem.MakeFileUrl.Rebuild(localDir.File("a.txt", Encoding.UTF8.GetBytes("hi")));
+            byte[] got = null;
+            Run(() => PatchTaskManager.Instance.AddTask(new WebDownloader().LoadLocalFileToMemory(url, f => got = f.Bytes)));
+            Assert.Equal("hi", Encoding.UTF8.GetString(got ?? new byte[0]));
+        }
+
+        [Fact]
         public void Patch_list_from_missing_server_reports_error()
         {
             server.Dispose();

@@ -193,6 +193,8 @@ namespace Bramero.Foundation.Patch {
                     string filePath = entry.FilePath;
                     int endIndex = filePath.IndexOf('/') + 1;
                     int indexAfterPlatformName = filePath.IndexOf('/', endIndex);
+                    if (indexAfterPlatformName < 0)
+                        indexAfterPlatformName = endIndex;
 
                     platform = filePath.Substring(endIndex, indexAfterPlatformName - endIndex);
                     switch (platform) {
@@ -222,7 +224,7 @@ namespace Bramero.Foundation.Patch {
                         ','
                     });
 
-                    if (elements.Length == 0) {
+                    if (elements.Length == 0 || elements[0].Length == 0) {
                         continue;
                     }
 
@@ -633,6 +635,7 @@ namespace Bramero.Foundation.Patch {
 
 
                 if (this.newPatchEntries.Count != 0) {
+                    error = false;
                     break;
                 }
             }

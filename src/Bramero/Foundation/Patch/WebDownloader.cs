@@ -64,7 +64,7 @@ namespace Bramero.Foundation.Patch
                 UnityWebRequest download = null;
 
                 // check exists
-                if (File.Exists(path) == false)
+                if (path.Contains("://") == false && File.Exists(path) == false)
                 {
                     // A missing file reports null bytes and ends the coroutine without sending a
                     // request.
@@ -139,6 +139,7 @@ namespace Bramero.Foundation.Patch
                         });
                     }
 
+                    download.Dispose();
                     yield break;
                 }
 
@@ -152,6 +153,7 @@ namespace Bramero.Foundation.Patch
                         Bytes = download.downloadHandler.data
                     });
                 }
+                download.Dispose();
             }
             else
             {
