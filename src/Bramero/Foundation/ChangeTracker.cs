@@ -54,7 +54,8 @@ namespace Bramero.Foundation
 			{
 				// prevValue moves only after every subscriber returns. If one throws, the same
 				// change is reported again on the next Update.
-				subscribers?.ForEach(p => p(key, prevValue, newValue));
+				// A copy, so a subscriber may add or remove subscribers while being notified.
+				subscribers?.GetRange(0, subscribers.Count).ForEach(p => p(key, prevValue, newValue));
 				prevValue = newValue;
 			}
 		}

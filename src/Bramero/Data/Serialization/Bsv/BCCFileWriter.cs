@@ -27,6 +27,7 @@ namespace Bramero.Data.Serialization.Bsv
             // The csv key comes from the MD5 of bsv, so identical bsv always produces identical
             // masking.
             var hash = md5.ComputeHash(bsv.Array, bsv.Offset, bsv.Count);
+            md5.Dispose();
             var key  = BitConverter.ToUInt32(hash, 0);
             var key2 = BitConverter.ToUInt32(hash, 4);
 

@@ -37,13 +37,15 @@ namespace Bramero.Foundation.FileSystem.JAR
             else
             {
                 // The Java byte array is converted into a managed byte array.
-                return AndroidJNIHelper.ConvertFromJNIArray<byte[]>(assets.CallStatic<AndroidJavaObject>("ReadAssetFromJar", path).GetRawObject());
+                using (var array = assets.CallStatic<AndroidJavaObject>("ReadAssetFromJar", path))
+                    return AndroidJNIHelper.ConvertFromJNIArray<byte[]>(array.GetRawObject());
             }
         }
 
         public static byte[] ReadFileFromObb(string path)
         {
-            return AndroidJNIHelper.ConvertFromJNIArray<byte[]>(assets.CallStatic<AndroidJavaObject>("ReadAssetFromObb", path).GetRawObject());
+            using (var array = assets.CallStatic<AndroidJavaObject>("ReadAssetFromObb", path))
+                return AndroidJNIHelper.ConvertFromJNIArray<byte[]>(array.GetRawObject());
         }
 
         public static bool CheckFileExistsJar(string path)

@@ -26,8 +26,8 @@ namespace Bramero.Foundation.Web.Helper
 
 		public static byte[] GenHash(byte[] bytes)
 		{
-			var md5 = new MD5CryptoServiceProvider();
-			return md5.ComputeHash(bytes);
+			using (var md5 = new MD5CryptoServiceProvider())
+				return md5.ComputeHash(bytes);
 		}
 	}
 }
