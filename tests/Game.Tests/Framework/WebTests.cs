@@ -121,10 +121,14 @@ namespace Game.Tests.Framework
         }
 
         [Fact]
-        public void Unparsable_reply_for_an_unknown_key_is_a_default_error()
+        public void Replies_for_an_unknown_key_raise_default_errors_only()
         {
             processor.ResponseCallback(12345, null, "oops");
             Assert.Equal(1, processor.DefaultErrors);
+            processor.ResponseCallback(12345, null, "{\"Gold\":1}");
+            Assert.Null(processor.LoginResult);
+            processor.ErrorCallback(12345, WebErrorReason.InvalidData, null, "{\"ErrorCode\":\"E1\"}");
+            Assert.Equal("E1", processor.DefaultErrorCode);
         }
 
         [Fact]

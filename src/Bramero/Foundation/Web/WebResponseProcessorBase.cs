@@ -133,7 +133,8 @@ namespace Bramero.Foundation.Web
 
 			WebRequestContext requestCtx = webRequestManager.FindRequest(requestKey);
 			var responseData = DeserializeResponse(requestCtx, responseHeaders, responseBody);
-			if (responseData == null) return;
+			// A reply for a key no longer registered has no request to answer.
+			if (responseData == null || requestCtx == null) return;
 
 			int protocol = requestCtx.Protocol;
 			RequestBase reqBase = requestCtx.GetRequest();
@@ -196,7 +197,7 @@ namespace Bramero.Foundation.Web
 			var errorRes = JsonReader.CoerceType<JsonErrorResponse>(responseData);
 			// False means the scene's handler did not consume the error, so the processor-wide
 			// default runs.
-			if (!requestCtx.ProcessError(errorRes.ErrorCode, errorRes.ErrorMessage))
+			if (requestCtx == null || !requestCtx.ProcessError(errorRes.ErrorCode, errorRes.ErrorMessage))
 			{
 				ProcessDefaultError(requestKey, errorRes.ErrorCode, errorRes.ErrorMessage);
 			}
