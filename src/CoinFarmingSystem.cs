@@ -172,23 +172,20 @@ public class CoinFarmingSystem : MonoBehaviour
 					i.BoundType = DropCoin.BoundType.SIMPLE;
 					i.Velocity.y = 0;
 
-					// A coin that lands again after a side bounce keeps the landing coin it has.
-					if (i.DropCoin == null)
-						continue;
-
 					Vector3 pos = Vector3.zero;
 					// The pitching coin is swapped for a landing coin at the same spot; the data
-					// stays in the list and keeps being simulated as SIMPLE.
+					// stays in the list and keeps being simulated as SIMPLE. A coin that lands again
+					// after a side bounce has no pitching coin and keeps the landing coin it has.
 					if (i.DropCoin != null) 
 					{
 						pos = i.DropCoin.transform.localPosition;
 						pitchingCoinPool.Relase(i.DropCoin);
 						i.DropCoin = null;
-					}
 						
-					DropCoin dropCoin = landingCoinPool.Attach(transform);
-					dropCoin.transform.localPosition = pos;
-					dropCoin.Data = i;
+						DropCoin dropCoin = landingCoinPool.Attach(transform);
+						dropCoin.transform.localPosition = pos;
+						dropCoin.Data = i;
+					}
 				}
 			}
 		}
