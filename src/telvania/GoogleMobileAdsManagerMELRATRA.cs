@@ -171,6 +171,10 @@ namespace telvania
             }
 
             m_bRunning_RewardedAd = false;
+
+            // An ad that failed to show is spent, as after a close: load a new one.
+            m_cRewardedAd = null;
+            CreateAndLoadRewardedAd();
         }
 
         void HandleRewardedAdClosed(object sender, EventArgs args)
