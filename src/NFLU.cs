@@ -1,6 +1,6 @@
 using System.Collections;
 using System;
-using FileSer = System.IO;
+using System.IO;
 using Bramero.Foundation.FileSystem;
 using Bramero.Foundation.Patch;
 using UnityEngine;
@@ -35,7 +35,7 @@ public class NFLU : NFL
 	{
 		string cachePath = MakePath((int)PATH_T.Cache, subPath);
 
-		if (!FileSer.File.Exists(cachePath))
+		if (!File.Exists(cachePath))
 			return PATH_T.StreamingAssets;
 
 		return PATH_T.Cache;
@@ -246,7 +246,7 @@ public class NFLU : NFL
 
 		try
 		{
-			bytes = System.IO.File.ReadAllBytes(path);
+			bytes = File.ReadAllBytes(path);
 		}
 		catch (Exception)
 		{
@@ -304,7 +304,7 @@ public class NFLU : NFL
 	{
 		var result = new Result();
 		result.Add(rootType, resourceType, RemakeSubPath(rootType, subPath));
-		return FileSer.File.Exists(result[0].Path);
+		return File.Exists(result[0].Path);
 	}
 
 	public static Coroutine LoadYield(int rootType, int resourceType, string subPath, ResultCallback callback)
