@@ -218,8 +218,6 @@ public class NFLU : NFL
 			{
 				try
 				{
-					var initResType = ret[idx].ResourceType;
-
 					raw = www.downloadHandler.data;
 				}
 				catch (Exception)
