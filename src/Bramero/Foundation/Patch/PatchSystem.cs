@@ -265,21 +265,21 @@ namespace Bramero.Foundation.Patch {
                         string[] tags = elements[8].Split(';');
 
                         if (tags.Length != 0) {
-                            foreach (string x in tags) {
-                                string yString;
+                            foreach (string tagString in tags) {
+                                string keyString;
                                 string valueString = string.Empty;
 
-                                string[] xy = x.Split('=');
+                                string[] keyValue = tagString.Split('=');
 
-                                if (xy.Length == 0 || xy.Length == 1) {
-                                    yString = x;
+                                if (keyValue.Length == 0 || keyValue.Length == 1) {
+                                    keyString = tagString;
                                 } else {
-                                    yString = xy[0];
-                                    valueString = xy[1];
+                                    keyString = keyValue[0];
+                                    valueString = keyValue[1];
                                 }
 
                                 tag.Add(new PatchFileEntryTag() {
-                                    Key = yString,
+                                    Key = keyString,
                                     Value = valueString
                                 });
                             }
