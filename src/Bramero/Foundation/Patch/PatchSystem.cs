@@ -66,7 +66,7 @@ namespace Bramero.Foundation.Patch {
         private string remoteRoot = null;
         private string fullRemotePath = null;
 
-        private WebDownloader dn;
+        private WebDownloader downloader;
         private Dictionary<string, PatchFileEntry> newPatchEntries;
 
         private FileEncryptionExtension encryptionExtension;
@@ -95,7 +95,7 @@ namespace Bramero.Foundation.Patch {
 
         public WebDownloader WebDownloader {
             get {
-                return this.dn;
+                return this.downloader;
             }
         }
 
@@ -449,7 +449,7 @@ namespace Bramero.Foundation.Patch {
         }
 
         public void Initialize() {
-            this.dn.RemoteRootPath = this.FullRemotePath;
+            this.downloader.RemoteRootPath = this.FullRemotePath;
 
             this.compressedMasterFileName = this.masterFileName + compressedExtensionName;
             this.patchListFilePath = PathHelper.GetLocalPathForRemoteFile(this.masterFileName);
@@ -468,7 +468,7 @@ namespace Bramero.Foundation.Patch {
 
             this.patchEntries = new Dictionary<string, PatchFileEntry>();
 
-            this.dn = new WebDownloader();
+            this.downloader = new WebDownloader();
             this.newPatchEntries = new Dictionary<string, PatchFileEntry>();
 
             this.encryptionExtension = new FileEncryptionExtension();
@@ -512,7 +512,7 @@ namespace Bramero.Foundation.Patch {
             bool alreadyExists = false;
 
             if (File.Exists(targetFilePath)) {
-                yield return PatchTaskManager.Instance.AddTask(this.dn.LoadLocalFileToMemory(targetFilePath, file => {
+                yield return PatchTaskManager.Instance.AddTask(this.downloader.LoadLocalFileToMemory(targetFilePath, file => {
                     long beginTick = DateTime.Now.Ticks;
 
                     if (this.CheckDownloadedFile(file, changedEntry, false)) {
@@ -528,7 +528,7 @@ namespace Bramero.Foundation.Patch {
             }
 
             if (alreadyExists == false) {
-                yield return PatchTaskManager.Instance.AddTask(this.dn.DownloadFileToMemory(changedEntry.Compressed ? compressedRemoteFileRelativePath : remoteFileRelativePath, file => {
+                yield return PatchTaskManager.Instance.AddTask(this.downloader.DownloadFileToMemory(changedEntry.Compressed ? compressedRemoteFileRelativePath : remoteFileRelativePath, file => {
                     long beginTick = DateTime.Now.Ticks;
 
                     if (this.CheckDownloadedFile(file, changedEntry, changedEntry.Compressed) == false) {
@@ -600,7 +600,7 @@ namespace Bramero.Foundation.Patch {
             }
 
             for (int retry = 0; retry < kMaxRetryCount; ++retry) {
-                yield return PatchTaskManager.Instance.AddTask(this.dn.DownloadFileToMemory(this.compressedMasterFileName, (file) => {
+                yield return PatchTaskManager.Instance.AddTask(this.downloader.DownloadFileToMemory(this.compressedMasterFileName, (file) => {
                     long beginTick = DateTime.Now.Ticks;
 
                     if (file.Bytes != null) {
@@ -652,7 +652,7 @@ namespace Bramero.Foundation.Patch {
                 this.MakeLocalPatchList();
                 this.incrmOverheadTicks += DateTime.Now.Ticks - beginTick;
             } else {
-                yield return PatchTaskManager.Instance.AddTask(this.dn.LoadLocalFileToMemory(this.patchListFilePath, (file) => {
+                yield return PatchTaskManager.Instance.AddTask(this.downloader.LoadLocalFileToMemory(this.patchListFilePath, (file) => {
                     long beginTick = DateTime.Now.Ticks;
                     if (file.Bytes != null) {
                         this.LoadPatchList(file.Bytes, this.patchEntries);
@@ -697,7 +697,7 @@ namespace Bramero.Foundation.Patch {
 
         private IEnumerator DoPatch() {
             float startTime = Time.realtimeSinceStartup;
-            this.dn.RemoteRootPath = this.FullRemotePath;
+            this.downloader.RemoteRootPath = this.FullRemotePath;
 
             OnProgress?.Invoke(0);
 
