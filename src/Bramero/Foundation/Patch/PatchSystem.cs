@@ -217,7 +217,7 @@ namespace Bramero.Foundation.Patch {
         }
 
         private void LoadPatchList(byte[] fileBytes, Dictionary<string, PatchFileEntry> entries) {
-            using (StreamReader rd = new StreamReader(new System.IO.MemoryStream(fileBytes))) {
+            using (StreamReader rd = new StreamReader(new MemoryStream(fileBytes))) {
                 rd.ReadLine();
                 while (rd.EndOfStream == false) {
                     string[] elements = rd.ReadLine().Split(new char[] {
@@ -538,7 +538,7 @@ namespace Bramero.Foundation.Patch {
                     }
 
                     if (changedEntry.Compressed) {
-                        LZ4Stream lz4Stream = new LZ4Stream(new System.IO.MemoryStream(file.Bytes), LZ4StreamMode.Decompress, LZ4StreamFlags.HighCompression);
+                        LZ4Stream lz4Stream = new LZ4Stream(new MemoryStream(file.Bytes), LZ4StreamMode.Decompress, LZ4StreamFlags.HighCompression);
                         using (FileStream fileStream = new FileStream(tempFilePath, FileMode.Create)) {
                             try {
                                 lz4Stream.CopyTo(fileStream);
@@ -604,8 +604,8 @@ namespace Bramero.Foundation.Patch {
                     long beginTick = DateTime.Now.Ticks;
 
                     if (file.Bytes != null) {
-                        Stream lz4Stream = new LZ4Stream(new System.IO.MemoryStream(file.Bytes), LZ4StreamMode.Decompress, LZ4StreamFlags.HighCompression);
-                        System.IO.MemoryStream uncompressed = new System.IO.MemoryStream();
+                        Stream lz4Stream = new LZ4Stream(new MemoryStream(file.Bytes), LZ4StreamMode.Decompress, LZ4StreamFlags.HighCompression);
+                        MemoryStream uncompressed = new MemoryStream();
                         lz4Stream.CopyTo(uncompressed);
                         lz4Stream.Close();
 
