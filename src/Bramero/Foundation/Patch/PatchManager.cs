@@ -118,7 +118,7 @@ namespace Bramero.Foundation.Patch
             return patchSystem.StartPatch();
         }
 
-        public UnityEngine.Coroutine StartPatchSingleFile(PatchFileEntry changedEntry, System.Action<WebDownloader.LoadedFileEntry> successCallback, System.Action failCallback)
+        public UnityEngine.Coroutine StartPatchSingleFile(PatchFileEntry changedEntry, Action<WebDownloader.LoadedFileEntry> successCallback, Action failCallback)
         {
             return patchSystem.StartPatchSingleFile(changedEntry, successCallback, delegate (PatchFileEntry entry, PatchSystem.ErrorType errorType)
             {
