@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Networking.UnityWebRequest (Unity's web request), the members that
-// NFLU, Simple.Web, UnityWebContext, WebDownloader and the framework's UnityWebRequestExtension
+// NFLU, SimpleWebRequest, UnityWebContext, WebDownloader and the framework's UnityWebRequestExtension
 // call. A plain stand-in: http(s) URLs go out through one shared System.Net.Http.HttpClient, and
 // file:// URLs and plain paths are read from disk. SendWebRequest starts the work as a Task; the
 // request and its UnityWebRequestAsyncOperation report isDone once the answer is in.

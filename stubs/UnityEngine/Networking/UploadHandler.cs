@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Networking.UploadHandler and UploadHandlerRaw (the body that
-// Simple.Web sends with a request). A plain stand-in: it holds the bytes UnityWebRequest sends.
+// SimpleWebRequest sends with a request). A plain stand-in: it holds the bytes UnityWebRequest sends.
 namespace UnityEngine.Networking
 {
     public class UploadHandler
