@@ -96,7 +96,7 @@ namespace Bramero.Data.Serialization.Bsv
             using (fs)
             {
                 uint result = 0;
-                uint compare = 1111111111u;
+                uint compare = kHeaderSignature;
 
                 int byte0 = fs.ReadByte();
                 int byte1 = fs.ReadByte();
@@ -128,11 +128,11 @@ namespace Bramero.Data.Serialization.Bsv
                 throw new Exception("Invalid BCC");
             }
 
-            const byte chunkLength = 2;
+            const byte chunkCount = 2;
 
             // Exactly two chunks are read. Each one is a view of the same buffer, starting right
             // after its length word.
-            for (int i = 0; i < chunkLength; ++i)
+            for (int i = 0; i < chunkCount; ++i)
             {
                 var encodedLength = stream.ReadU32();
                 var chunkSize = (encodedLength ^ kLengthObfKey);
