@@ -35,7 +35,7 @@ namespace Bramero.Data.Serialization.Bsv
                 var chunkKey = stream.ReadU32();
                 // Same seed as BCCFile.kXspKey. The chunk key is mixed into both halves, so a key
                 // of 1 flips bit 0 and bit 32.
-                var key = 7037951259039272997UL;
+                var key = BCCFile.kXspKey;
                 key ^= chunkKey;
                 key ^= (ulong)chunkKey << 32;
 
