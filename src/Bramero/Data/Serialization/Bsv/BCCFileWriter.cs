@@ -14,10 +14,9 @@ namespace Bramero.Data.Serialization.Bsv
         {
             var stream = new BufferStream(new byte[1024], 0, 0);
 
-            uint signature = BCCFile.kHeaderSignature;
-            stream.WriteU32(signature);
+            stream.WriteU32(BCCFile.kHeaderSignature);
             // The length also counts the 1-byte flag, so 100 bsv bytes are stored as 101.
-            stream.WriteU32((uint)((uint)bsv.Count + 1) ^ BCCFile.kLengthObfKey);
+            stream.WriteU32(((uint)bsv.Count + 1) ^ BCCFile.kLengthObfKey);
 
             //bsv
             stream.WriteBool(false);
@@ -31,11 +30,11 @@ namespace Bramero.Data.Serialization.Bsv
             var key  = BitConverter.ToUInt32(hash, 0);
             var key2 = BitConverter.ToUInt32(hash, 4);
 
-            var key3 = (uint)(key ^ key2 ^ 2222222222u);
+            var chunkKey = key ^ key2 ^ 2222222222u;
 
             var xspKey = BCCFile.kXspKey;
-            xspKey ^= key3;
-            xspKey ^= (ulong)key3 << 32;
+            xspKey ^= chunkKey;
+            xspKey ^= (ulong)chunkKey << 32;
             PrngEncryptionProvider<XSP> provider = new PrngEncryptionProvider<XSP>(new XSP(), xspKey);
 
             //csv
@@ -46,13 +45,13 @@ namespace Bramero.Data.Serialization.Bsv
                 bytes[i] = (byte)(bytes[i] ^ provider.NextByte());
             }
 
-            // The +5 covers the flag byte and the 4-byte key3.
+            // The +5 covers the flag byte and the 4-byte chunkKey.
             stream.WriteU32((uint)(csv.Count + 5) ^ BCCFile.kLengthObfKey);
 
             //csv
             stream.WriteBool(true);
-            // key3 is stored so that BCCChunk.Initialize can rebuild the same key.
-            stream.WriteU32(key3);
+            // chunkKey is stored so that BCCChunk.Initialize can rebuild the same key.
+            stream.WriteU32(chunkKey);
             stream.Write(csv.Array, csv.Offset, csv.Count);
 
             return new ArraySegment<byte>(stream.Bytes, stream.Offset, stream.Length);
