@@ -70,8 +70,7 @@ namespace Bramero.Data.Serialization.Bsv
             PrngEncryptionProvider<XSP> encryption = new PrngEncryptionProvider<XSP>(new XSP(), 11221122);
             var bytes = stream.Bytes;
             var offset = stream.Pointer;
-            var length = stream.Length;
-            int end = stream.Offset + length;
+            int end = stream.Offset + stream.Length;
             for (int i = offset; i < end; i++) {
                 bytes[i] ^= encryption.NextByte();
             }
@@ -97,8 +96,7 @@ namespace Bramero.Data.Serialization.Bsv
             // before Pointer stay unmasked.
             PrngEncryptionProvider<XSP> encryption = new PrngEncryptionProvider<XSP>(new XSP(), count);
             var bytes = stream.Bytes;
-            var length = stream.Length;
-            int end = stream.Offset + length;
+            int end = stream.Offset + stream.Length;
             for (int i = offset; i < end; i++) {
                 bytes[i] ^= encryption.NextByte();
             }
