@@ -16,7 +16,7 @@ namespace Bramero.Data.Table.Managers
     /// </remarks>
     public abstract class TableManager
     {
-        private List<Coroutine> iel = new List<Coroutine>();
+        private List<Coroutine> concurrentTasks = new List<Coroutine>();
 
         int loadCount = 0;
         float currentAmount = 0;
@@ -117,9 +117,9 @@ namespace Bramero.Data.Table.Managers
             ++loadCount;
         }
 
-        protected void AddConcurrentTask(IEnumerator ied) {
-            var task = CoroutineTaskManager.AddTask(ied);
-            iel.Add(task);
+        protected void AddConcurrentTask(IEnumerator routine) {
+            var task = CoroutineTaskManager.AddTask(routine);
+            concurrentTasks.Add(task);
         }
 
         /// <summary>
@@ -127,19 +127,19 @@ namespace Bramero.Data.Table.Managers
         /// still yields one frame. It then clears the list so the next batch starts empty.
         /// </summary>
         IEnumerator _WaitForConcurrentTask() {
-            bool ret = false;
-            for (int i = 0; i < iel.Count; ++i) {
-                if (null != iel[i]) {
-                    ret = true;
-                    yield return iel[i];
+            bool waited = false;
+            for (int i = 0; i < concurrentTasks.Count; ++i) {
+                if (null != concurrentTasks[i]) {
+                    waited = true;
+                    yield return concurrentTasks[i];
                 }
             }
             
 
-            if (!ret) {
+            if (!waited) {
                 yield return null;
             }
-            iel.Clear();
+            concurrentTasks.Clear();
         }
 
         protected Coroutine WaitForConcurrentTask() {
