@@ -63,9 +63,9 @@ namespace Bramero.Foundation
 				// Only PersistentState instances are written. Other states live only in memory.
 				if (item.Value is PersistentState)
 				{
-					GameState enumerator = item.Value as GameState;
-					string stateName = enumerator.GetType().Name;
-					string json = JsonWriter.Serialize(enumerator);
+					GameState state = item.Value;
+					string stateName = state.GetType().Name;
+					string json = JsonWriter.Serialize(state);
 					jsonStates[stateName] = json;
 					count++;
 				}
@@ -98,8 +98,8 @@ namespace Bramero.Foundation
 			}
 			else if (serializationBase.TryGetValue(type.Name, out stateSer))
 			{
-				string stateSerId = stateSer as string;
-				object result = JsonReader.Deserialize(stateSerId, type);
+				string stateJson = stateSer as string;
+				object result = JsonReader.Deserialize(stateJson, type);
 				states.Add(type, result as GameState);
 				return result as GameState;
 			}
