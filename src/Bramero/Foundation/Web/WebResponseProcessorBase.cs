@@ -60,12 +60,12 @@ namespace Bramero.Foundation.Web
 			{
 				var protocolName = protocolNameTable[protocol];
 				// If several methods share the name, the first one reflection returns is used.
-				var response = methodList.Where(p => p.Name == protocolName).FirstOrDefault();
-				if (response != null)
+				var handler = methodList.Where(p => p.Name == protocolName).FirstOrDefault();
+				if (handler != null)
 				{
 					protocolList[protocol].ProtocolName = protocolName;
 					protocolList[protocol].RecvCallback =
-						(Callback)Delegate.CreateDelegate(typeof(Callback), this, response);
+						(Callback)Delegate.CreateDelegate(typeof(Callback), this, handler);
 				}
 			}
 		}
