@@ -39,9 +39,7 @@ namespace Bramero.Foundation.Web
 
 			www.SetRequestHeaders(headers);
 
-			var req = www.SendWebRequest();
-
-			yield return req;
+			yield return www.SendWebRequest();
 
 			resCallback(www);
 		}
