@@ -288,7 +288,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = income
         });
 
@@ -335,7 +335,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = income
         });
 
@@ -354,7 +354,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = income
         });
 
@@ -524,7 +524,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = -generatorData.GetUpgradeCost()
         });
         result.Merge(r);
@@ -557,7 +557,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = -generatorData.GetUpgradeCost_10()
         });
         result.Merge(r);
@@ -590,7 +590,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = -generatorData.GetUpgradeCost_100()
         });
         result.Merge(r);
@@ -652,7 +652,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = -GetCostumeCost()
         });
         result.Merge(r);
@@ -691,7 +691,7 @@ public class UserManager
         var r = ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 2,
+            Key = GemResourceId,
             Value = -tapSkillData.GetUpgradeCost()
         });
         result.Merge(r);
@@ -776,7 +776,7 @@ public class UserManager
             applyGameAssetResult = ApplyGameAsset(new DefineStruct.GameAsset()
             {
                 AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-                Key = 1,
+                Key = HeartResourceId,
                 Value = tickIncomeSum * shopItemData.ShopItem.Value
             });
         }
@@ -785,7 +785,7 @@ public class UserManager
             applyGameAssetResult = ApplyGameAsset(new DefineStruct.GameAsset()
             {
                 AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-                Key = 2,
+                Key = GemResourceId,
                 Value = shopItemData.ShopItem.Value
             });
         }
@@ -895,7 +895,7 @@ public class UserManager
         return ApplyGameAsset(new DefineStruct.GameAsset()
         {
             AssetType = DefineStruct.AssetType.ADD_RESOURCE,
-            Key = 1,
+            Key = HeartResourceId,
             Value = idleIncome
         });
     }
@@ -1058,11 +1058,11 @@ public class UserManager
 
                 // The delta is reported even when the resource row is missing and the amount is
                 // not changed.
-                if (asset.Key == 1)
+                if (asset.Key == HeartResourceId)
                 {
                     result.DeltaHeart += asset.Value;
                 }
-                else if (asset.Key == 2)
+                else if (asset.Key == GemResourceId)
                 {
                     result.DeltaGem += asset.Value;
                 }
@@ -1082,7 +1082,7 @@ public class UserManager
                         ResourceGeneratorId = resourceGeneratorId,
                         Level = asset.IntValue,
                         DoubleIncomeLevel = 0,
-                        ResourceId = 1
+                        ResourceId = HeartResourceId
                     };
 
                     userField.userResourceGeneratorList.Add(generatorData.UserResourceGenerator);
@@ -1162,7 +1162,7 @@ public class UserManager
                     }
                 }
 
-                if(resourceGeneratorId == 1 && generatorData.UserResourceGenerator != null)
+                if(resourceGeneratorId == TabResourceGeneratorId && generatorData.UserResourceGenerator != null)
                 {
                     MELRATRA.Analytics.LogUserLevelUp(generatorData.UserResourceGenerator.Level);
                 }
