@@ -875,9 +875,9 @@ public class UserManager
     {
         var deltaSeconds = now - userField.saveDate;
         var deltaTotalSeconds = deltaSeconds.TotalSeconds;
-        const int UnlimitSeconds = 2 * 60 * 60;
-        if (deltaTotalSeconds > UnlimitSeconds)
-            deltaTotalSeconds = UnlimitSeconds;
+        const int IdleIncomeMaxSeconds = 2 * 60 * 60;
+        if (deltaTotalSeconds > IdleIncomeMaxSeconds)
+            deltaTotalSeconds = IdleIncomeMaxSeconds;
 
         const double IdleIncomeAdPopupNeedSeconds = 15*60;
 
