@@ -115,7 +115,7 @@ public static class GgUtil
         BinaryFormatter cFormat = new BinaryFormatter();
         MemoryStream cMemoryStream = new MemoryStream(Convert.FromBase64String(_strValue));
 
-        return (object)cFormat.Deserialize(cMemoryStream);
+        return cFormat.Deserialize(cMemoryStream);
     }
 
     public static void ForeachToEnum<T>(Action<T> pLambda)
@@ -436,12 +436,12 @@ public static class GgUtil
 
         now = now.ToUniversalTime();
 
-        return (string)now.ToString("yyyy-MM-dd HH:mm:ss");
+        return now.ToString("yyyy-MM-dd HH:mm:ss");
     }
 
     public static string GetNowYearMonthDay()
     {
-        return (string)DateTime.Now.ToString("yyyy-MM-dd");
+        return DateTime.Now.ToString("yyyy-MM-dd");
     }
 
     public static void CheckMissingComponent()
@@ -657,8 +657,6 @@ public static class GgUtil
     {
         if (0 < eventDelegate.GetInvocationList().Length)
         {
-            int iCount = eventDelegate.GetInvocationList().Length;
-
             foreach (var sub in eventDelegate.GetInvocationList())
             {
                 eventDelegate = (T)Delegate.Remove(eventDelegate, sub);

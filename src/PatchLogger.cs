@@ -39,9 +39,7 @@ public class PatchLogger : MonoBehaviour
 
     void OnGUI()
     {
-        int idx = 0;
-
-        GUI.Label(new Rect(0f, (float)idx, 640f, 24f), string.Format("{0}/{1}", currentProgress, maxProgress));
+        GUI.Label(new Rect(0f, 0f, 640f, 24f), string.Format("{0}/{1}", currentProgress, maxProgress));
     }
 
 }

@@ -68,7 +68,7 @@ public class ResourceGeneratorData
         // each kind: 5 * 4 * 3 = 60, before the multiplier. Level 0 gives zero.
         BigInteger income = ResourceGenerator.Income * (BigInteger.Pow(2, doubleIncomeLevel + GetCostumeDoubleIncomeLevel()) * (level));
 
-        return (BigInteger)income * GetIncomeMultiplier();
+        return income * GetIncomeMultiplier();
     }
 
     /// <summary>
@@ -79,7 +79,7 @@ public class ResourceGeneratorData
         // Cost grows by CostWelfarePercent percent per level, with one integer division at the
         // end. Cost 100, percent 110, level 3: 100 * 12100 / 10000 = 121. Level 1 returns Cost
         // unchanged.
-        return (BigInteger)ResourceGenerator.Cost * BigInteger.Pow((BigInteger)ResourceGenerator.CostWelfarePercent, level - 1) / BigInteger.Pow((BigInteger)100, level - 1);
+        return ResourceGenerator.Cost * BigInteger.Pow(ResourceGenerator.CostWelfarePercent, level - 1) / BigInteger.Pow(100, level - 1);
     }
 
     /// <summary>

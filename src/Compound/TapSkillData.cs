@@ -120,7 +120,7 @@ public class TapSkillData
             var delta = Skill.IntervalMesureTime / intervalCount;
             for (int loop = 0; loop < loopCount; ++loop)
             {
-                var intervalTime = Skill.IntervalMesureTime * (float)loop;
+                var intervalTime = Skill.IntervalMesureTime * loop;
 
                 for (int i = 0; i < intervalCount; ++i)
                 {
