@@ -75,7 +75,7 @@ public static class AndroidUtil
                 //kitkat 이하 폰에서 external storage의 접근이 가능한지 체크 합니다.
                 //external storage에 접근할 수 없을 경우엔 internel storage를 사용합니다.
                 //external storage를 사용할 경우 WRITE_EXTERNAL_STORAGE에 대한 PERMISSION을 얻어야 합니다.
-                if (("mounted" == getExternalStorageState()) && checkSelfPermission(AndroidPermission.WRITE_EXTERNAL_STORAGE))
+                if ((AndroidExternalStorageState.MEDIA_MOUNTED == getExternalStorageState()) && checkSelfPermission(AndroidPermission.WRITE_EXTERNAL_STORAGE))
                 {
                     return true;
                 }
@@ -101,7 +101,7 @@ public static class AndroidUtil
             if (AndroidUtil.apiLevel < VERSION_CODE_K)
             {
                 string status = getExternalStorageState();
-                if (("mounted" == status) || ("mounted_ro" == status))
+                if ((AndroidExternalStorageState.MEDIA_MOUNTED == status) || (AndroidExternalStorageState.MEDIA_MOUNTED_READ_ONLY == status))
                 {
                     // kitkat 이하 버전은 WRITE_EXTERNAL_STORAGE 권한 체크가 READ에 대한 권한 체크까지 포함함.
                     if (checkSelfPermission(AndroidPermission.WRITE_EXTERNAL_STORAGE))

@@ -69,7 +69,7 @@ public class GgUILocalize : MonoBehaviour
 	{
 		// Ids outside 1 to 3000118 are skipped and the current text is left unchanged. The default
 		// value 0 is skipped.
-		if( (int)m_eString <= 0 || (int)m_eString >= 3000119 )
+		if( (int)m_eString <= 0 || (int)m_eString >= (int)eSystemStringType.Max )
 		{
 			return;
 		}
@@ -162,15 +162,15 @@ public class GgUILocalize : MonoBehaviour
 	void SetLocalization_Sprite( string _strSystemString )
 	{
 		// 있는지 체크.
-		UISprite lbl = GetComponent<UISprite>();
-		Debug.Assert( null != lbl );
+		UISprite sprite = GetComponent<UISprite>();
+		Debug.Assert( null != sprite );
 
 		// 갱신.
-		lbl.spriteName = _strSystemString;
+		sprite.spriteName = _strSystemString;
 		// Resizes the widget to the new sprite's native size, since localized sprites can differ
 		// in size.
-		lbl.MakePixelPerfect();
-		lbl.SetDirty();
+		sprite.MakePixelPerfect();
+		sprite.SetDirty();
 	}
 
 	// 현재 sprite string
