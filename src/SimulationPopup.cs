@@ -262,11 +262,10 @@ public class SimulationPopup : Popup
         // For example 3,725 seconds splits into 1 hour, then 125 into 2 and 5.
         int hour = Math.DivRem(intPerformSec, 3600, out remainder);
         
-        int miniute = 0;
-        int second = Math.DivRem(remainder, 60, out miniute);
+        int second = 0;
+        int minute = Math.DivRem(remainder, 60, out second);
 
-        // Second and minute are printed in swapped order relative to the variable names here.
-        var time = string.Format("{0:00}:{1:00}:{2:00}", hour, second, miniute);
+        var time = string.Format("{0:00}:{1:00}:{2:00}", hour, minute, second);
 
         LevelLog.text = string.Format("[{0}] 소녀 레벨 {1} => {2}", time, startLevel, endLevel);
 
