@@ -291,8 +291,7 @@ public class SimulationPopup : Popup
         BigInteger lvalue = l.UpgradeCostCashed;
         BigInteger rvalue = r.UpgradeCostCashed;
 
-        int ret = lvalue.CompareTo(rvalue);
-        return ret;
+        return lvalue.CompareTo(rvalue);
     }
 
     /// <summary>
