@@ -1262,9 +1262,9 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
             // name. For example, "body_spine2" gives "spine2" and uses C2. Other suffixes are not
             // recolored.
             var splits = mat.name.Split('_');
-            var lastIndex = splits.Last();
+            var suffix = splits.Last();
 
-            if (string.Equals(lastIndex, "spine"))
+            if (string.Equals(suffix, "spine"))
             {
                 mat.SetColor("_RColor", costumeItem.C1.RColor);
                 mat.SetColor("_RBlack", costumeItem.C1.RBlack);
@@ -1273,7 +1273,7 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
                 mat.SetColor("_BColor", costumeItem.C1.BColor);
                 mat.SetColor("_BBlack", costumeItem.C1.BBlack);
             }
-            else if (string.Equals(lastIndex, "spine2"))
+            else if (string.Equals(suffix, "spine2"))
             {
                 mat.SetColor("_RColor", costumeItem.C2.RColor);
                 mat.SetColor("_RBlack", costumeItem.C2.RBlack);
