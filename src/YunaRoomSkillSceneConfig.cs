@@ -1252,8 +1252,7 @@ public class YunaRoomSkillSceneConfig : MonoBehaviour, MainFrameCallback
             yuna = null;
         }
 
-        var temp = Resources.Load(costumeItem.PrefabPath);
-        var yunaObject = Instantiate(temp) as GameObject;
+        var yunaObject = Instantiate(Resources.Load(costumeItem.PrefabPath)) as GameObject;
         yunaObject.transform.SetParentEx(prevYunaRoot);
 
         foreach (var mat in yunaObject.GetComponent<MeshRenderer>().sharedMaterials)
