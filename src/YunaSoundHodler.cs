@@ -194,10 +194,10 @@ public class YunaSoundHodler : MonoBehaviour
     /// Interpolates linearly from the current volume. For example, going from 0.3 to 1 over 1.5 s
     /// reaches 0.65 at 0.75 s.
     /// </summary>
-    IEnumerator ApplyVolumn(float targetVolumn, float deltaTime)
+    IEnumerator ApplyVolumn(float targetVolumn, float duration)
     {
         // A zero duration, or already being at the target, snaps to the target at once.
-        if (deltaTime <= 0 || targetVolumn == this.currentVolumn)
+        if (duration <= 0 || targetVolumn == this.currentVolumn)
         {
             this.currentVolumn = targetVolumn;
             this.audioSource.volume = currentVolumn;
@@ -207,7 +207,7 @@ public class YunaSoundHodler : MonoBehaviour
        
         
         float beginTime = Time.time;
-        float endTime = beginTime + deltaTime;
+        float endTime = beginTime + duration;
 
         float sourceVolumn = this.currentVolumn;
         float deltaVolumn = targetVolumn - this.currentVolumn;
@@ -216,7 +216,7 @@ public class YunaSoundHodler : MonoBehaviour
         // assignment after the loop makes it exact.
         for (float now = beginTime; now < endTime; now = Time.time)
         {
-            float ratio = (now - beginTime) / deltaTime;
+            float ratio = (now - beginTime) / duration;
             this.currentVolumn = sourceVolumn + (deltaVolumn * ratio);
             this.audioSource.volume = this.currentVolumn;
             yield return new WaitForEndOfFrame();
