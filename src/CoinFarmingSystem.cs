@@ -131,60 +131,60 @@ public class CoinFarmingSystem : MonoBehaviour
 		Vector3 leftBottom = boundingArea.localCorners[0];
 		Vector3 rightTop = boundingArea.localCorners[2];
 
-		foreach (DropCoinData i in dropCoinDataList)
+		foreach (DropCoinData coinData in dropCoinDataList)
 		{
 			// Gravity is added per frame, not scaled by deltaTime, so fall speed depends on frame
 			// rate; a negative value pulls down.
-			i.Velocity.y += gravity;
-            if (i.BoundType == DropCoin.BoundType.SIMPLE)
+			coinData.Velocity.y += gravity;
+            if (coinData.BoundType == DropCoin.BoundType.SIMPLE)
             {
                 // Landed coins slide with 10% friction per frame and snap to zero below 0.1 to
                 // stop drifting forever.
-                i.Velocity.x = i.Velocity.x * 0.9f;
-                if(Mathf.Abs(i.Velocity.x) < 0.1)
+                coinData.Velocity.x = coinData.Velocity.x * 0.9f;
+                if(Mathf.Abs(coinData.Velocity.x) < 0.1)
                 {
-                    i.Velocity.x = 0;
+                    coinData.Velocity.x = 0;
                 }
             }
-			i.Position += i.Velocity;
+			coinData.Position += coinData.Velocity;
 
-			if (i.Position.x < leftBottom.x || i.Position.x > rightTop.x)
+			if (coinData.Position.x < leftBottom.x || coinData.Position.x > rightTop.x)
 			{
-				i.Position.x = Mathf.Clamp(i.Position.x, leftBottom.x, rightTop.x);
+				coinData.Position.x = Mathf.Clamp(coinData.Position.x, leftBottom.x, rightTop.x);
 				// Reflected with a random 50-80% energy loss so bounces damp out and coins don't
 				// move in lockstep.
-				i.Velocity.x = -i.Velocity.x * Random.Range(0.5f, 0.8f);
+				coinData.Velocity.x = -coinData.Velocity.x * Random.Range(0.5f, 0.8f);
 
-				i.BoundType = DropCoin.BoundType.SIDEBOUNDED;
+				coinData.BoundType = DropCoin.BoundType.SIDEBOUNDED;
 			}
 
-			if (i.Position.y < leftBottom.y || i.Position.y > rightTop.y)
+			if (coinData.Position.y < leftBottom.y || coinData.Position.y > rightTop.y)
 			{
-				i.Position.y = Mathf.Clamp(i.Position.y, leftBottom.y, rightTop.y);
-				i.Velocity.y = -i.Velocity.y * Random.Range(0.5f, 0.8f);
+				coinData.Position.y = Mathf.Clamp(coinData.Position.y, leftBottom.y, rightTop.y);
+				coinData.Velocity.y = -coinData.Velocity.y * Random.Range(0.5f, 0.8f);
 
-				if (i.Position.y == leftBottom.y && i.BoundType != DropCoin.BoundType.SIMPLE)
+				if (coinData.Position.y == leftBottom.y && coinData.BoundType != DropCoin.BoundType.SIMPLE)
 				{
 					// Keeps bouncing while the rebound is still strong: e.g. gravity -1 settles
 					// only when upward speed after reflection is at most 8.
-					if (i.Velocity.y + gravity *8f > 0)
+					if (coinData.Velocity.y + gravity *8f > 0)
 						continue;
-					i.BoundType = DropCoin.BoundType.SIMPLE;
-					i.Velocity.y = 0;
+					coinData.BoundType = DropCoin.BoundType.SIMPLE;
+					coinData.Velocity.y = 0;
 
 					Vector3 pos = Vector3.zero;
 					// The pitching coin is swapped for a landing coin at the same spot; the data
 					// stays in the list and keeps being simulated as SIMPLE. A coin that lands again
 					// after a side bounce has no pitching coin and keeps the landing coin it has.
-					if (i.DropCoin != null) 
+					if (coinData.DropCoin != null) 
 					{
-						pos = i.DropCoin.transform.localPosition;
-						pitchingCoinPool.Relase(i.DropCoin);
-						i.DropCoin = null;
+						pos = coinData.DropCoin.transform.localPosition;
+						pitchingCoinPool.Relase(coinData.DropCoin);
+						coinData.DropCoin = null;
 						
 						DropCoin dropCoin = landingCoinPool.Attach(transform);
 						dropCoin.transform.localPosition = pos;
-						dropCoin.Data = i;
+						dropCoin.Data = coinData;
 					}
 				}
 			}
