@@ -53,17 +53,17 @@ public class ActiveTapSkillCooltimeRechargeSlotView
 		}
 		DateTime now = data.Now;
 		// The cooldown shows up to and including the exact ready time.
-		bool flag = DateTime.Compare(now, userAdRechargeSkillHistory.ActivateReadyTime) <= 0;
-		ReadyRoot.SetActive(!flag);
-		CooltimeRoot.SetActive(flag);
-		if (flag)
+		bool cooling = DateTime.Compare(now, userAdRechargeSkillHistory.ActivateReadyTime) <= 0;
+		ReadyRoot.SetActive(!cooling);
+		CooltimeRoot.SetActive(cooling);
+		if (cooling)
 		{
 			TimeSpan timeSpan = userAdRechargeSkillHistory.ActivateReadyTime - now;
-			int rem = 0;
+			int seconds = 0;
 			// Whole seconds split into minutes and seconds, e.g. 125 s shows "02:05"; minutes are
 			// not capped at 59.
-			int num = Math.DivRem((int)timeSpan.TotalSeconds, 60, out rem);
-			LeftCoolTime.text = $"{num:00}:{rem:00}";
+			int minutes = Math.DivRem((int)timeSpan.TotalSeconds, 60, out seconds);
+			LeftCoolTime.text = $"{minutes:00}:{seconds:00}";
 		}
 	}
 }

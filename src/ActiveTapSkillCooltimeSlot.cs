@@ -97,26 +97,26 @@ public class ActiveTapSkillCooltimeSlotView
 		DateTime now = data.Now;
 		// Active until the finish time, cooling until the ready time, then ready; the boundary
 		// instants count as the earlier state.
-		bool flag = DateTime.Compare(now, userSkillActiveHistory.ActivateFinishTime) <= 0;
-		bool flag2 = DateTime.Compare(now, userSkillActiveHistory.ActivateReadyTime) <= 0;
-		bool flag3 = !flag && flag2;
-		ActiveRoot.SetActive(flag);
-		CooltimeRoot.SetActive(!flag && flag3);
-		ReadyRoot.SetActive(!flag && !flag3);
-		if (flag)
+		bool active = DateTime.Compare(now, userSkillActiveHistory.ActivateFinishTime) <= 0;
+		bool beforeReady = DateTime.Compare(now, userSkillActiveHistory.ActivateReadyTime) <= 0;
+		bool cooling = !active && beforeReady;
+		ActiveRoot.SetActive(active);
+		CooltimeRoot.SetActive(!active && cooling);
+		ReadyRoot.SetActive(!active && !cooling);
+		if (active)
 		{
 			TimeSpan timeSpan = userSkillActiveHistory.ActivateFinishTime - now;
-			int rem = 0;
-			int num = Math.DivRem((int)timeSpan.TotalSeconds, 60, out rem);
-			LeftActivationTime.text = $"{num:00}:{rem:00}";
+			int seconds = 0;
+			int minutes = Math.DivRem((int)timeSpan.TotalSeconds, 60, out seconds);
+			LeftActivationTime.text = $"{minutes:00}:{seconds:00}";
 			return;
 		}
-		if (flag3)
+		if (cooling)
 		{
 			TimeSpan timeSpan = userSkillActiveHistory.ActivateReadyTime - now;
-			int rem2 = 0;
-			int num2 = Math.DivRem((int)timeSpan.TotalSeconds, 60, out rem2);
-			LeftCoolTime.text = $"{num2:00}:{rem2:00}";
+			int seconds = 0;
+			int minutes = Math.DivRem((int)timeSpan.TotalSeconds, 60, out seconds);
+			LeftCoolTime.text = $"{minutes:00}:{seconds:00}";
 			// Cooldown fill is measured from activation start, so the active period counts in the
 			// denominator as well.
 			float ratio = (float)(timeSpan.TotalSeconds / (userSkillActiveHistory.ActivateReadyTime - userSkillActiveHistory.ActivateStartTime).TotalSeconds);

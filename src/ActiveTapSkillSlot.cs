@@ -20,12 +20,12 @@ public class ActiveTapSkillSlot : SceneUnitySlot<ActiveTapSkillSlotData, ActiveT
 	public void ApplyUpgradeState(BigInteger currentResource, int tapGeneratorLevel)
 	{
 		// Max level is possible only for an owned skill; an unowned skill is never shown as maxed.
-		bool flag = data.TapSkillData.UserSkill != null && (data.TapSkillData.UserSkill.Level >= data.TapSkillData.Skill.MaxLevel);
-		bool flag2 = data.TapSkillData.Skill.RequiredTapGeneratorLevel <= tapGeneratorLevel;
-		upgrade.gameObject.SetActive(flag2 && !flag);
+		bool maxLevel = data.TapSkillData.UserSkill != null && (data.TapSkillData.UserSkill.Level >= data.TapSkillData.Skill.MaxLevel);
+		bool unlocked = data.TapSkillData.Skill.RequiredTapGeneratorLevel <= tapGeneratorLevel;
+		upgrade.gameObject.SetActive(unlocked && !maxLevel);
 		// Cost is checked only once the generator level unlocks the skill; otherwise the button
 		// stays hidden.
-		if (flag2)
+		if (unlocked)
 		{
 			BigInteger upgradeCost = data.TapSkillData.GetUpgradeCost();
 			upgrade.SetEnabled(upgradeCost <= currentResource);
@@ -99,9 +99,9 @@ public class ActiveTapSkillSlotView
 
 	public void ApplyLockState(ActiveTapSkillSlotData data, int tapGeneratorLevel)
 	{
-		bool flag = data.TapSkillData.Skill.RequiredTapGeneratorLevel <= tapGeneratorLevel;
-		LockedRoot.SetActive(!flag);
-		if (!flag)
+		bool unlocked = data.TapSkillData.Skill.RequiredTapGeneratorLevel <= tapGeneratorLevel;
+		LockedRoot.SetActive(!unlocked);
+		if (!unlocked)
 		{
 			LockedLevel.text = string.Format(GgUtil.GetSystemString(eSystemStringType.Common_3000022), data.TapSkillData.Skill.RequiredTapGeneratorLevel);
 		}
