@@ -30,13 +30,13 @@ public class AchievementPopup : Popup
 		this.mainframeCallback = mainframeCallback;
 		this.userManager = userManager;
 		this.onClose = onClose;
-		List<AchievementSlotData> list2 = CreateAchievementSlotDataList(userManager.GetAchievementDataList(), userManager);
+		List<AchievementSlotData> slotDataList = CreateAchievementSlotDataList(userManager.GetAchievementDataList(), userManager);
 		// Slots are built and destroyed through these delegates so the grid owns their lifetime.
 		achievementGrid = new SceneUnityDynamicSlot<AchievementSlotData, AchievementSlot>.Grid((AchievementSlotData data) => CreateAchievementSlot(data), delegate(AchievementSlot slot)
 		{
 			DestroyAchievementSlot(slot);
 		});
-		achievementGrid.ApplyList(list2);
+		achievementGrid.ApplyList(slotDataList);
 	}
 
 	private List<AchievementSlotData> CreateAchievementSlotDataList(List<Compound.AchievementData> dataList, UserManager userManager)

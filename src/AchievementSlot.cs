@@ -114,8 +114,7 @@ public class AchievementSlotView
 		DefineStruct.ConditionType conditionType = currentAchievement.Condition.ConditionType;
 		// Integer division works at millionths so big values keep precision, e.g. 250/1000 gives
 		// 250000, then 0.25; a target of zero makes the division fail.
-		float value = (float)(data.CurrentCondition.Value * 1000000 / currentAchievement.Condition.Value) * 1E-06f;
-		Progress.value = value;
+		Progress.value = (float)(data.CurrentCondition.Value * 1000000 / currentAchievement.Condition.Value) * 1E-06f;
 		if (conditionType == DefineStruct.ConditionType.RESOURCE_AMOUNT)
 		{
 			ProgressLabel.text = $"{data.CurrentCondition.Value.ToUIString()}/{currentAchievement.Condition.Value.ToUIString()}";
@@ -126,20 +125,20 @@ public class AchievementSlotView
 		}
 		// Sequence markers below the user's claimed stage show as complete and the rest as
 		// incomplete; with no user record every marker is incomplete.
-		int num = 0;
+		int claimedSequenceId = 0;
 		if (data.AchievementData.UserAchievement != null)
 		{
-			num = data.AchievementData.UserAchievement.AchievementSequenceId;
+			claimedSequenceId = data.AchievementData.UserAchievement.AchievementSequenceId;
 		}
-		int count = CompleteSequecne.Count;
-		for (int i = 0; i < count; i++)
+		int completeCount = CompleteSequecne.Count;
+		for (int i = 0; i < completeCount; i++)
 		{
-			CompleteSequecne[i].SetActive(i < num);
+			CompleteSequecne[i].SetActive(i < claimedSequenceId);
 		}
-		int count2 = IncompleteSequecne.Count;
-		for (int j = 0; j < count2; j++)
+		int incompleteCount = IncompleteSequecne.Count;
+		for (int j = 0; j < incompleteCount; j++)
 		{
-			IncompleteSequecne[j].SetActive(j >= num);
+			IncompleteSequecne[j].SetActive(j >= claimedSequenceId);
 		}
 	}
 }

@@ -64,9 +64,9 @@ public class CostumeManagementPopup : Popup
 		inventoryCapacity.text = $"{initData.costumeCount}/{initData.costumeInventoryCapacity}";
 		// A collection capacity of zero gives a non-finite ratio; e.g. 3 of 12 gives 0.25 and
 		// "25.0" percent.
-		float num2 = collectionProgressBar.value = (float)initData.collectionCount / (float)initData.collectionCapacity;
+		float collectionRatio = collectionProgressBar.value = (float)initData.collectionCount / (float)initData.collectionCapacity;
 		collectionCount.text = string.Format(GgUtil.GetSystemString(eSystemStringType.Common_3000042), initData.collectionCount, initData.collectionCapacity);
-		collectionPercent.text = $"{num2 * 100f:0.0}";
+		collectionPercent.text = $"{collectionRatio * 100f:0.0}";
 	}
 
 	protected override void OnOpen()
@@ -90,17 +90,17 @@ public class CostumeManagementPopup : Popup
 	{
 		int costumeCollectionId = l.CostumeInventoryData.CostumeItem.CostumeCollectionId;
 		int costumeCollectionId2 = r.CostumeInventoryData.CostumeItem.CostumeCollectionId;
-		int num = costumeCollectionId.CompareTo(costumeCollectionId2);
-		if (num != 0)
+		int collectionOrder = costumeCollectionId.CompareTo(costumeCollectionId2);
+		if (collectionOrder != 0)
 		{
-			return num;
+			return collectionOrder;
 		}
 		int costumeItemId = l.CostumeInventoryData.CostumeItem.CostumeItemId;
 		int costumeItemId2 = r.CostumeInventoryData.CostumeItem.CostumeItemId;
-		int num2 = costumeItemId.CompareTo(costumeItemId2);
-		if (num2 != 0)
+		int itemOrder = costumeItemId.CompareTo(costumeItemId2);
+		if (itemOrder != 0)
 		{
-			return num2;
+			return itemOrder;
 		}
 		return 0;
 	}
