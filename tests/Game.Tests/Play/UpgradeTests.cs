@@ -6,7 +6,7 @@ using DefineStruct;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Jobs
+namespace Game.Tests.Play
 {
     /// <summary>
     /// Upgrades of the room items and of Yuna, their double bonus, the tabs and panels, the sounds

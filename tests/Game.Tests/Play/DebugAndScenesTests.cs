@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Jobs
+namespace Game.Tests.Play
 {
     [Collection("Engine")]
     public class DebugAndScenesTests

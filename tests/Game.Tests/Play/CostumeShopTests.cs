@@ -3,7 +3,7 @@ using System.Numerics;
 using GoogleMobileAds.Api;
 using Xunit;
 
-namespace Game.Tests.Jobs
+namespace Game.Tests.Play
 {
     /// <summary>
     /// Costumes (buy, inventory, equip), the ad shop and the status notices, played in the main

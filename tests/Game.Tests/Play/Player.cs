@@ -5,7 +5,7 @@ using System.Linq;
 using System.Numerics;
 using UnityEngine;
 
-namespace Game.Tests.Jobs
+namespace Game.Tests.Play
 {
     /// <summary>The steps of a player in the main scene, shared by the tests here.</summary>
     internal static class Player

@@ -7,7 +7,7 @@ using System.Numerics;
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests.Jobs
+namespace Game.Tests.Play
 {
     /// <summary>The main scene played from the example start: a new player, taps, income, talk, save and load, idle income, keys.</summary>
     [Collection("Engine")]

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-namespace Game.Tests.Jobs
+namespace Game.Tests.Play
 {
     [Collection("Engine")]
     public class TutorialTests

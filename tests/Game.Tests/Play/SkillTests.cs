@@ -2,7 +2,7 @@ using System.Numerics;
 using DefineStruct;
 using Xunit;
 
-namespace Game.Tests.Jobs
+namespace Game.Tests.Play
 {
     [Collection("Engine")]
     public class SkillTests
