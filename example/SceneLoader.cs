@@ -16,7 +16,7 @@ public static class SceneLoader
     /// <summary>The scene classes the example can load; the first is the main scene.</summary>
     public static readonly string[] Scenes = { "YunaRoomSkillSceneConfig", "YunaRoomLogicSceneConfig", "YunaRoomScene", "BattleScene" };
 
-    const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+    const BindingFlags DeclaredMembers = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
     static readonly Assembly Game = typeof(UserManager).Assembly;
 
     /// <summary>
@@ -186,7 +186,7 @@ public static class SceneLoader
             throw new ArgumentException(string.Format("No active {0} #{1} (there are {2})", className, index, targets.Count));
         MethodInfo method = null;
         for (Type t = type; t != null && method == null; t = t.BaseType)
-            method = t.GetMethod(methodName, Fields, null, Type.EmptyTypes, null);
+            method = t.GetMethod(methodName, DeclaredMembers, null, Type.EmptyTypes, null);
         if (method == null)
             throw new ArgumentException(className + " has no method " + methodName + "()");
         UICamera.lastHit = new RaycastHit { point = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f) };
@@ -424,7 +424,7 @@ public static class SceneLoader
             return;
         for (Type t = target.GetType(); t != null && t.Assembly == Game; t = t.BaseType)
         {
-            foreach (FieldInfo field in t.GetFields(Fields))
+            foreach (FieldInfo field in t.GetFields(DeclaredMembers))
             {
                 if (field.IsInitOnly || field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField))))
                     continue;
