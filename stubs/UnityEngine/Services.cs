@@ -336,8 +336,7 @@ namespace UnityEngine
         {
             lock (s_lock)
             {
-                Dictionary<string, Entry> entries = Entries();
-                File.WriteAllText(FilePath, JsonSerializer.Serialize(entries));
+                File.WriteAllText(FilePath, JsonSerializer.Serialize(Entries()));
             }
         }
 
